@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Xml.Serialization;
+using System.Windows.Forms;
+using System.Net.NetworkInformation;
+using Microsoft.MediaCenter.UI;
+using Microsoft.MediaCenter.Hosting;
+using Microsoft.Win32;
+using BranonorMovieLoader;
+using ehiProxy;
+
+namespace SolmeTo
+{
+    /// <summary>
+    /// Movie on a Blu-ray disc, built from a folder path or from an inserted disc.
+    /// </summary>
+    [MarkupVisible]
+    class BDMovie : Movie
+    {
+        String _movieStudios = null;
+        String _movieGenre = null;
+        String _movieRating = null;
+        String _movieYear = null;
+        String _movieDescription = null;
+        String _movieActors = null;
+        String _movieDirector = null;
+        String _movieReleaseDate = null;
+        DateTime _moviePlayCountResetTime;
+
+        internal BDMovie() : base()
+        {
+        }
+
+        /// <summary>
+        /// Exceptions during construction are swallowed, so the object is still created.
+        /// </summary>
+        internal BDMovie(String foldername) : base (foldername)
+        {
+            try
+            {
+            }
+            catch (Exception)
+            {
+            }
+            return;
+        }
+
+        /// <summary>
+        /// Base receives the disc root path before the check runs. Drive types other than CDRom
+        /// throw.
+        /// </summary>
+        internal BDMovie(System.IO.DriveInfo disc) : base(disc.RootDirectory.FullName)
+        {
+            if (disc.DriveType != DriveType.CDRom)
+                throw new Exception();
+        }
+
+        void PopulateLocalMetadata(Object state)
+        {
+        }
+
+        void MetadataOperationCompletionCheck(Object state)
+        {
+        }
+
+        void MetadataFetchCompleted(String foldername, METADATA m, String x)
+        {
+        }
+
+        void ExtendedMetadataFetchCompleted(Object state)
+        {
+        }
+
+        /// <summary>
+        /// Currently returns null instead of a copy.
+        /// </summary>
+        internal override Movie Clone()
+        {
+            return (null);
+        }
+
+        internal override void PlayMovie()
+        {
+        }
+
+        void RefreshCDRomCompletionCheck(Object state)
+        {
+        }
+    }
+}

@@ -1,0 +1,117 @@
+#region Using directives
+
+using System;
+using Microsoft.MediaCenter;
+using Microsoft.MediaCenter.UI;
+using System.Xml.Serialization;
+
+
+using ehiProxy;
+using Microsoft.Win32;
+
+
+#endregion
+
+namespace SolmeTo
+{
+    internal static class DriveHelper
+    {
+        /// <summary>
+        /// This always returns true, whatever drive is passed.
+        /// </summary>
+        internal static bool IsInChanger(string drive)
+        {
+
+            return true;  
+        }
+    }
+
+    internal static class HKLM
+    {
+        /// <summary>
+        /// The default is returned when the key is missing, and GetValue also returns it when the
+        /// value is missing. A value of another registry type makes the cast throw.
+        /// </summary>
+        internal static string ReadSZ(string path, string name, string defaultvalue)
+        {
+            string result = defaultvalue;
+
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(path);
+            if (key != null)
+            {
+                object obj1 = key.GetValue(name, defaultvalue);
+                if ((obj1 != System.DBNull.Value))
+                    result = (string)obj1;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// REG_MULTI_SZ values read as string[]; any other type makes the cast throw.
+        /// </summary>
+        internal static string[] ReadMultiSZ(string path, string name, string[] defaultvalue)
+        {
+            string[] result = defaultvalue;
+
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(path);
+            if (key != null)
+            {
+                object obj1 = key.GetValue(name, defaultvalue);
+                if ((obj1 != System.DBNull.Value))
+                    result = (string[])obj1;
+            }
+            return result;
+        }
+    }
+
+    internal static class HKCU
+    {
+        internal static string ReadSZ(string path, string name, string defaultvalue)
+        {
+            string result = defaultvalue;
+
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(path);
+            if (key != null)
+            {
+                object obj1 = key.GetValue(name, defaultvalue);
+                if ((obj1 != System.DBNull.Value))
+                    result = (string)obj1;
+            }
+            return result;
+        }
+
+        internal static string[] ReadMultiSZ(string path, string name, string[] defaultvalue)
+        {
+            string[] result = defaultvalue;
+
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(path);
+            if (key != null)
+            {
+                object obj1 = key.GetValue(name, defaultvalue);
+                if ((obj1 != System.DBNull.Value))
+                    result = (string[])obj1;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// DWORD values read as int; a value stored as a string makes the cast throw
+        /// InvalidCastException.
+        /// </summary>
+        internal static int ReadDWORD(string path, string name, int defaultvalue)
+        {
+            int result = defaultvalue;
+
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(path);
+            if (key != null)
+            {
+                object obj1 = key.GetValue(name, defaultvalue);
+                if ((obj1 != System.DBNull.Value))
+                    result = (int)obj1;
+            }
+            return result;
+        }
+    }
+
+
+}

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Xml.Serialization;
+using System.Windows.Forms;
+using System.Net.NetworkInformation;
+using Microsoft.MediaCenter.UI;
+using Microsoft.MediaCenter.Hosting;
+using Microsoft.Win32;
+using BranonorMovieLoader;
+using ehiProxy;
+
+namespace SolmeTo
+{
+    /// <summary>
+    /// Movie on an HD DVD, built from a folder path or from an inserted disc.
+    /// </summary>
+    [MarkupVisible]
+    class HDDVDMovie : Movie
+    {
+        String _movieStudios = null;
+        String _movieGenre = null;
+        String _movieRating = null;
+        String _movieYear = null;
+        String _movieDescription = null;
+        String _movieActors = null;
+        String _movieDirector = null;
+        String _movieReleaseDate = null;
+        DateTime _moviePlayCountResetTime;
+
+        internal HDDVDMovie() : base()
+        {
+        }
+
+        /// <summary>
+        /// Any exception raised during construction is swallowed, so a folder movie is still
+        /// created even when setup fails.
+        /// </summary>
+        internal HDDVDMovie(String foldername) : base (foldername)
+        {
+            try
+            {
+            }
+            catch (Exception)
+            {
+            }
+            return;
+        }
+
+        /// <summary>
+        /// The base constructor receives the disc root path before the drive-type check runs. Any
+        /// drive other than CDRom is rejected with an exception.
+        /// </summary>
+        internal HDDVDMovie(System.IO.DriveInfo disc) : base(disc.RootDirectory.FullName)
+        {
+            if (disc.DriveType != DriveType.CDRom)
+                throw new Exception();
+
+        }
+
+        void PopulateLocalMetadata(Object state)
+        {
+        }
+
+        void MetadataOperationCompletionCheck(Object state)
+        {
+        }
+
+        void MetadataFetchCompleted(String foldername, METADATA m, String x)
+        {
+        }
+
+        void ExtendedMetadataFetchCompleted(Object state)
+        {
+        }
+
+        /// <summary>
+        /// Currently returns null instead of a copy.
+        /// </summary>
+        internal override Movie Clone()
+        {
+            return (null);
+        }
+
+        internal override void PlayMovie()
+        {
+        }
+
+        void RefreshCDRomCompletionCheck(Object state)
+        {
+        }
+    }
+}

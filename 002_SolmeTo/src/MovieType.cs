@@ -1,0 +1,20 @@
+namespace SolmeTo
+{
+    /// <summary>
+    /// List of available movie types.
+    /// </summary>
+    public enum MovieType : int
+    {
+    /// <summary> TheMovieDB.org </summary>
+    Tmdb = 0,
+    /// <summary> BranonorMovieLoader</summary>
+    Nml= 1,
+    /// <summary> XBMC</summary>
+    Xbmc = 2,
+    /// <summary> MyMovies.dk</summary>
+    MyMovies = 3,
+    /// <summary> Local</summary>
+    Local = 4
+    };
+}
+// End of all SolmeTo
