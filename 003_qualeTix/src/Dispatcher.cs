@@ -124,7 +124,8 @@ namespace qualeTix
         public Guid Submit(Job job)
         {
             job.Id = Guid.NewGuid();
-            m_queue.Add(job);
+            lock (m_queue)
+                m_queue.Add(job);
             return job.Id;
         }
 
@@ -164,10 +165,12 @@ namespace qualeTix
                         && (CurrentJob == null)
                         && (Queue.Count > 0))
                     {
-                        CurrentJob = Queue[0];
+                        lock (Queue)
+                            CurrentJob = Queue[0];
                         DoJob(CurrentJob);
 
-                        Queue.RemoveAt(0);
+                        lock (Queue)
+                            Queue.RemoveAt(0);
                         LastJob = CurrentJob;
                         CurrentJob = null;
                     }
@@ -177,7 +180,8 @@ namespace qualeTix
                     // cleanup previous job
                     if (CurrentJob != null)
                     {
-                        Queue.RemoveAt(0);
+                        lock (Queue)
+                            Queue.RemoveAt(0);
                         LastJob = CurrentJob;
                         CurrentJob = null;
                     }
@@ -264,7 +268,7 @@ namespace qualeTix
                         file.Source,
                         destination,
                         callback,
-                        ref data,
+                        IntPtr.Zero,
                         ref cancel,
                         NativeMethods.CopyFileOptions.None);
 
@@ -309,7 +313,7 @@ namespace qualeTix
                         file.Source,
                         file.Destination,
                         callback,
-                        ref data,
+                        IntPtr.Zero,
                         ref cancel,
                         NativeMethods.CopyFileOptions.None);
 
@@ -364,7 +368,7 @@ namespace qualeTix
         private NativeMethods.CopyFileCallbackAction OnFileCopyProgress(
             long filesize, long transferred, long total, long chunk, 
             int filenum, int numfiles, 
-            IntPtr srchandle, IntPtr dsthandle, ref object filedata)
+            IntPtr srchandle, IntPtr dsthandle, IntPtr filedata)
         {
             return NativeMethods.CopyFileCallbackAction.Continue;
         }
@@ -372,7 +376,7 @@ namespace qualeTix
         private NativeMethods.CopyFileCallbackAction NewFileCopyProgress(
             long filesize, long transferred, long total, long chunk, 
             int filenum, int numfiles, 
-            IntPtr srchandle, IntPtr dsthandle, ref object filedata)
+            IntPtr srchandle, IntPtr dsthandle, IntPtr filedata)
         {
             return NativeMethods.CopyFileCallbackAction.Continue;
         }

@@ -19,10 +19,18 @@ namespace qualeTix
             string lpExistingFileName,
             string lpNewFileName,
             CopyProgressRoutine lpProgressRoutine,
-            ref object lpData,
+            IntPtr lpData,
             ref Boolean pbCancel,
             CopyFileOptions dwCopyFlags
             );
+
+        /// <summary>
+        /// Progress routine called by CopyFileEx after each chunk.
+        /// </summary>
+        internal delegate CopyFileCallbackAction CopyProgressRoutine(
+            long filesize, long transferred, long total, long chunk,
+            int filenum, int numfiles,
+            IntPtr srchandle, IntPtr dsthandle, IntPtr filedata);
 
         /// <summary>
         /// get the last win32 error as a string

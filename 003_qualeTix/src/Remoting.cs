@@ -37,7 +37,7 @@ namespace qualeTix
             var channel = new IpcChannel(props, null, provider);
 
             // register the channel
-            ChannelServices.RegisterChannel(channel, true);
+            ChannelServices.RegisterChannel(channel, (object)channel is ISecurableChannel);
             RemotingConfiguration.ApplicationName = "qualeTix";
 
             // marshall the server object

@@ -1,3 +1,4 @@
+using System;
 using System.ServiceProcess;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
@@ -14,6 +15,17 @@ namespace qualeTix
         private ObjRef m_objref;
         private Dispatcher m_dispatch;
         private System.ComponentModel.IContainer components;
+
+        /// <summary>
+        /// Create the service, place its log and publish its dispatcher.
+        /// </summary>
+        public Service()
+        {
+            InitializeComponent();
+            Log.Initialise(this.ServiceName);
+            m_dispatch = new Dispatcher();
+            m_objref = Remoting.CreateServer(m_dispatch, Environment.MachineName + "qualeTix");
+        }
 
         /// <summary>
         /// Handle OnStart event.
