@@ -78,11 +78,26 @@ namespace qualeTix
 
         internal static void WriteDWORD(string path, string name, int value)
         {
+            Write(path, name, value, RegistryValueKind.DWord);
+        }
+
+        internal static void WriteSZ(string path, string name, string value)
+        {
+            Write(path, name, value, RegistryValueKind.String);
+        }
+
+        internal static void WriteMultiSZ(string path, string name, string[] value)
+        {
+            Write(path, name, value, RegistryValueKind.MultiString);
+        }
+
+        private static void Write(string path, string name, object value, RegistryValueKind kind)
+        {
             using (RegistryKey hklm = Registry.LocalMachine)
             {
                 using (RegistryKey key = hklm.CreateSubKey(path, RegistryKeyPermissionCheck.ReadWriteSubTree))
                 {
-                    key.SetValue(name, value, RegistryValueKind.DWord);
+                    key.SetValue(name, value, kind);
                 }
             }
         }

@@ -36,8 +36,8 @@ namespace Launcher
                     GeneralHelper.ApplyLimit("BroomShowCopyToFolder", "", stfDeActivationSettings.Settings.ShowCopyToFolder ? 1 : 0);
                     // When disc management is off, the current loader root is written back
                     // unchanged.
-                    TextHelper.ContainsToken("NiveusMovieLoaderRoot", "", stfDeActivationSettings.Settings.ShowManageDiscs ? "Video" : NiveusMovieLoader.Config.Root);
-                    NiveusMovieLoader.Config.RipDrive = stfDeActivationSettings.Settings.CopyDrive;
+                    TextHelper.ContainsToken("NiveusMovieLoaderRoot", "", stfDeActivationSettings.Settings.ShowManageDiscs ? "Video" : BranonorMovieLoader.Config.Root);
+                    BranonorMovieLoader.Config.RipDrive = stfDeActivationSettings.Settings.CopyDrive;
 
                     string[] sa = stfDeActivationSettings.Folders;
                     // A failed save of the folder filters is reported, but the share update still
@@ -153,7 +153,21 @@ namespace Launcher
         [MethodImpl(MethodImplOptions.NoInlining)]
         static string ShareError(int errorCode)
         {
-            return "";
+            // Win32_Share method return codes.
+            switch (errorCode)
+            {
+                case 0: return "Success";
+                case 2: return "Access denied";
+                case 8: return "Unknown failure";
+                case 9: return "Invalid name";
+                case 10: return "Invalid level";
+                case 21: return "Invalid parameter";
+                case 22: return "Duplicate share";
+                case 23: return "Redirected path";
+                case 24: return "Unknown device or directory";
+                case 25: return "Net name not found";
+                default: return "Error " + errorCode;
+            }
         }
     }
 }
