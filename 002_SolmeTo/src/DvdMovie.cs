@@ -52,12 +52,12 @@ namespace SolmeTo
 
             // Read the dvdid.xml file to get the title.
 
-            dvdidxml dvdidxml = AddInCommon.GetDvdContentData(m_dvdidxmlpath);
+            DvdIdXML dvdidxml = AddInCommon.GetDvdContentData(m_dvdidxmlpath);
             // A missing or unreadable dvdid.xml gives null here, and the title then falls back to
             // the GUID text so the entry still has something to show and sort on.
             if (!(dvdidxml == null))
             {
-                this.Title = dvdidxml.title;
+                this.Title = dvdidxml.Title;
             }
             else
             {
@@ -161,12 +161,12 @@ namespace SolmeTo
 
             // Now see if the disc has a dvdid.xml file
 
-            dvdidxml dvdidxml = AddInCommon.GetDvdContentData(m_dvdidxmlpath);
+            DvdIdXML dvdidxml = AddInCommon.GetDvdContentData(m_dvdidxmlpath);
             // m_dvdidxmlpath is never assigned in this constructor, so this call always gets a
             // null path.
             if (!(dvdidxml == null))
             {
-                this.Title = dvdidxml.title;
+                this.Title = dvdidxml.Title;
             }
             else
             {
@@ -557,17 +557,17 @@ namespace SolmeTo
         private void ReloadTitleFromDvdIdXml(object e)
         {
             // Get the new dvaid.xml file - This will trigger an update in the changer
-            dvdidxml dvdidxml = AddInCommon.GetDvdContentData(m_dvdidxmlpath);
+            DvdIdXML dvdidxml = AddInCommon.GetDvdContentData(m_dvdidxmlpath);
             if (!(dvdidxml == null))
             {
 
                 // The comparison uses the raw XML title while the stored values are padded, so a
                 // title that contains numbers counts as changed on every call.
-                if ((this.Title != dvdidxml.title) || (this.SortOrder != dvdidxml.title))
+                if ((this.Title != dvdidxml.Title) || (this.SortOrder != dvdidxml.Title))
                 {
 
-                    this.Title = AddInCommon.PadNumbersInString(dvdidxml.title, 10);
-                    this.SortOrder = AddInCommon.PadNumbersInString(dvdidxml.title, 10);
+                    this.Title = AddInCommon.PadNumbersInString(dvdidxml.Title, 10);
+                    this.SortOrder = AddInCommon.PadNumbersInString(dvdidxml.Title, 10);
 
                     this.MovieNotifyChanged();
                     MovieNotifyGlobalChanged(this);

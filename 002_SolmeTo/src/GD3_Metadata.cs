@@ -55,10 +55,25 @@ namespace SolmeTo
         }
 
         /// <summary>
-        /// The wsGD3 DVDMeta argument is not copied into any field yet.
+        /// Copies the metadata service's DVDMeta.
         /// </summary>
         public GD3_Metadata(BranonorMovieLoader.wsGD3.DVDMeta metadata)
         {
+            Actors = Array.ConvertAll(metadata.Actors ?? new BranonorMovieLoader.wsGD3.Actor[0], actor => new Actor { Name = actor.Name, Role = actor.Role });
+            Country = metadata.Country;
+            Crew = metadata.Crew;
+            DiscDescription = metadata.DiscDescription;
+            Genre = SolmeTo.Genre.Convert(metadata.Genres ?? new BranonorMovieLoader.wsGD3.Genre[0]);
+            MPAARating = metadata.MPAARating;
+            Plot = metadata.Plot;
+            ProductionYear = metadata.ProductionYear;
+            ReleaseDate = metadata.ReleaseDate;
+            RunningTime = metadata.RunningTime;
+            Studios = Array.ConvertAll(metadata.Studios ?? new BranonorMovieLoader.wsGD3.Studio[0], studio => new Studio { StudioName = studio.StudioName });
+            Subtitles = metadata.Subtitles;
+            Title = metadata.Title;
+            TitleSort = metadata.TitleSort;
+            UPC = metadata.UPC;
         }
     }
 }

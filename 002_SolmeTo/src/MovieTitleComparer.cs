@@ -25,8 +25,8 @@ namespace SolmeTo
 
         public int Compare(Object x, Object y)
         {
-            string s = StringUtilities.StripPrefixes((string)((Movie)x).MovieE11.Title);
-            string t = StringUtilities.StripPrefixes((string)((Movie)y).MovieE11.Title);
+            string s = StringUtilities.StripPrefixes((string)((Movie)x).Title);
+            string t = StringUtilities.StripPrefixes((string)((Movie)y).Title);
 
             // StrCmpLogicalW compares the titles the way Windows Explorer orders file names.
             // Lower-casing both first keeps the order independent of case.

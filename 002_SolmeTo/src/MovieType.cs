@@ -3,7 +3,7 @@ namespace SolmeTo
     /// <summary>
     /// List of available movie types.
     /// </summary>
-    public enum MovieType : int
+    public enum MovieMetadataSource : int
     {
     /// <summary> TheMovieDB.org </summary>
     Tmdb = 0,

@@ -38,6 +38,17 @@ namespace SolmeTo
             _mediaPath[2] = "MoviesPath2";
         }
 
+        /// <summary>
+        /// The current user's key that holds the settings.
+        /// </summary>
+        internal static String RootKey
+        {
+            get
+            {
+                return (_rootKey);
+            }
+        }
+
         internal static Int32 FolderSearchDepth
         {
             get

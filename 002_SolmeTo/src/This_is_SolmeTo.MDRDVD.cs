@@ -22,7 +22,7 @@ namespace SolmeTo
 		{
 		    get
 		    {
-		        return "";
+		        return this.version;
 		    }
 		    set
 		    {
@@ -37,7 +37,7 @@ namespace SolmeTo
 		{
 		    get
 		    {
-		        return "";
+		        return this.dvdTitle;
 		    }
 		    set
 		    {
@@ -52,7 +52,7 @@ namespace SolmeTo
 		{
 		    get
 		    {
-		        return "";
+		        return this.studio;
 		    }
 		    set
 		    {
@@ -66,7 +66,7 @@ namespace SolmeTo
 		{
 			get
 			{
-				return "";
+				return this.leadPerformer;
 			}
 			set
 			{
@@ -81,7 +81,7 @@ namespace SolmeTo
 		{
 			get
 			{
-				return "";
+				return this.director;
 			}
 			set
 			{
@@ -96,7 +96,7 @@ namespace SolmeTo
 		{
 			get
 			{
-				return "";
+				return this.mPAARating;
 			}
 			set
 			{
@@ -111,7 +111,7 @@ namespace SolmeTo
 		{
 			get
 			{
-				return "";
+				return this.language;
 			}
 			set
 			{
@@ -126,7 +126,7 @@ namespace SolmeTo
 		{
 			get
 			{
-				return "";
+				return this.movieReleaseYear;
 			}
 			set
 			{
@@ -141,7 +141,7 @@ namespace SolmeTo
 		{
 			get
 			{
-				return "";
+				return this.releaseDate;
 			}
 			set
 			{
@@ -156,7 +156,7 @@ namespace SolmeTo
 		{
 			get
 			{
-				return "";
+				return this.genre;
 			}
 			set
 			{
@@ -171,7 +171,7 @@ namespace SolmeTo
 		{
 			get
 			{
-				return "";
+				return this.largeCoverParams;
 			}
 			set
 			{
@@ -186,7 +186,7 @@ namespace SolmeTo
 		{
 			get
 			{
-				return "";
+				return this.smallCoverParams;
 			}
 			set
 			{
@@ -201,7 +201,7 @@ namespace SolmeTo
 		{
 			get
 			{
-				return "";
+				return this.dataProvider;
 			}
 			set
 			{
@@ -216,7 +216,7 @@ namespace SolmeTo
 		{
 			get
 			{
-				return "";
+				return this.duration;
 			}
 			set
 			{
@@ -241,6 +241,7 @@ namespace SolmeTo
 
         public MDRDVD(string title)
         {
+            this.dvdTitle = title;
         }
     }
     }

@@ -3,7 +3,6 @@ namespace SolmeTo
     using ehiProxy;
     using Microsoft.MediaCenter.GuidePlatform;
     using Microsoft.MediaCenter.Hosting;
-    using Microsoft.MediaCenter.UI.Collections;
     using System;
     using System.Collections;
     using System.Collections.Generic;
