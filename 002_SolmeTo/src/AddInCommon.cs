@@ -47,6 +47,16 @@ namespace SolmeTo
         internal static Session g_session;
 
         /// <summary>
+        /// Shows the browse page in a new session, starting on a pivot (BrowseLibraryPage).
+        /// </summary>
+        internal static Session GoToBrowseLibraryPage(int pivot)
+        {
+            g_session = new Session();
+            g_session.GoToPage("resx://SolmeTo/SolmeTo.Resources/BrowseLibraryPage", new Dictionary<string, object> { { "Page", new BrowseLibraryPage(pivot) } });
+            return g_session;
+        }
+
+        /// <summary>
         /// Read a dvdid.xml file (DISC/NAME is the title, DISC/ID the disc id); null when it is
         /// missing or unreadable.
         /// </summary>

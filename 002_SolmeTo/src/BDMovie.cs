@@ -38,6 +38,8 @@ namespace SolmeTo
         {
             try
             {
+                this.Format = "BD";
+                PopulateLocalMetadata(null);
             }
             catch (Exception)
             {
@@ -55,8 +57,12 @@ namespace SolmeTo
                 throw new Exception();
         }
 
+        /// <summary>
+        /// Details from the folder's metadata files.
+        /// </summary>
         void PopulateLocalMetadata(Object state)
         {
+            AddInCommon.LoadMetadata(this, true);
         }
 
         void MetadataOperationCompletionCheck(Object state)
@@ -72,11 +78,11 @@ namespace SolmeTo
         }
 
         /// <summary>
-        /// Currently returns null instead of a copy.
+        /// A new object with the same details, so the Visual Cache sees the update.
         /// </summary>
         internal override Movie Clone()
         {
-            return (null);
+            return (Movie)MemberwiseClone();
         }
 
         internal override void PlayMovie()

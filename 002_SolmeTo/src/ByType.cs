@@ -12,9 +12,6 @@ namespace SolmeTo
 /// </summary>
 public class ByType : IAddInEntryPoint 
 {
-    /// <summary>
-    /// Never assigned in this class, so it stays null.
-    /// </summary>
     private Session _currentSession;
     /// <summary>
     /// This is the first call made to the add-in.
@@ -23,6 +20,7 @@ public class ByType : IAddInEntryPoint
     /// <param name="entryPointInfo"> entry point info. </param>
     public void Initialize(Dictionary<String, object> appInfo,Dictionary<String, object> entryPointInfo)
     { 
+        Log.Initialise("SolmeTo");
     }
 
         
@@ -39,6 +37,8 @@ public class ByType : IAddInEntryPoint
     /// <param name="host"> host for returning the results. </param>
     public void Launch(AddInHost host)
     {
+        // the library by type
+        _currentSession = AddInCommon.GoToBrowseLibraryPage(0);
     }
 
     /// <summary>

@@ -36,7 +36,7 @@ namespace SolmeTo
 
         internal static bool Is_Extender
         {
-            get { return true; }
+            get { return c_IsExtender; }
         }
     }
 }

@@ -13,11 +13,7 @@ namespace SolmeTo
 [MarkupVisible]
 public class CommandButton : Command, ICommandButton
 {
-    /// <summary>
-    /// ImageSet_Backing, Focus_Backing, MoreText_Backing and Item_Backing are never read or written
-    /// here; every property below returns a constant instead.
-    /// </summary>
-    private Hashtable ImageSet_Backing;
+    private Hashtable ImageSet_Backing = new Hashtable();
     private bool Focus_Backing;
     private string MoreText_Backing;
     private object Item_Backing;
@@ -43,6 +39,7 @@ public class CommandButton : Command, ICommandButton
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal CommandButton(IModelItemOwner owner,string description,string moretext,EventHandler invokedHandler) : base(owner, description, invokedHandler)
     {
+        MoreText_Backing = moretext;
 
     }
     /// <summary>
@@ -55,6 +52,7 @@ public class CommandButton : Command, ICommandButton
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal CommandButton(IModelItemOwner owner,string description,object item,EventHandler invokedHandler) : base(owner, description, invokedHandler)
     {
+        Item_Backing = item;
 
     }
 
@@ -69,6 +67,8 @@ public class CommandButton : Command, ICommandButton
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal CommandButton(IModelItemOwner owner,string description,string moretext,object item,EventHandler invokedHandler) : base(owner, description, invokedHandler)
     {
+        MoreText_Backing = moretext;
+        Item_Backing = item;
 
     }
 
@@ -76,7 +76,7 @@ public class CommandButton : Command, ICommandButton
     /// Images for the button.
     /// </summary>
     [MarkupVisible]
-    public Hashtable ImageSet => null;
+    public Hashtable ImageSet => ImageSet_Backing;
 
     /// <summary>
     /// Whether the button has focus.
@@ -84,17 +84,17 @@ public class CommandButton : Command, ICommandButton
     [MarkupVisible]
     public bool Focus
     {
-        // Markup can bind to these accessors, so the property signatures must stay as they are
-        // even though the bodies do nothing.
+        // Markup can bind to these accessors, so the property signatures must stay as they are.
         [MethodImpl(MethodImplOptions.NoInlining)] get
         {
-            // Always reports focus, whatever was last assigned, because the setter discards its
-            // value.
-            return true;
+            return Focus_Backing;
         }
         [MethodImpl(MethodImplOptions.NoInlining)] set
         {
-
+            if (Focus_Backing == value)
+                return;
+            Focus_Backing = value;
+            FirePropertyChanged("Focus");
         }        
     }
     
@@ -104,15 +104,14 @@ public class CommandButton : Command, ICommandButton
     [MarkupVisible]
     public string MoreText
     {
-        // The getter and setter here keep no state between calls.
         [MethodImpl(MethodImplOptions.NoInlining)] get
         {
-            // Markup always receives an empty string, never null, so bindings need no null check.
-            return "";
+            // Markup always receives a string, never null, so bindings need no null check.
+            return MoreText_Backing ?? "";
         }
         [MethodImpl(MethodImplOptions.NoInlining)] set
         {
-
+            MoreText_Backing = value;
         }        
     }
     
@@ -122,15 +121,13 @@ public class CommandButton : Command, ICommandButton
     [MarkupVisible]
     public Object Item
     {
-        // Any item passed to a constructor or assigned here is dropped.
         [MethodImpl(MethodImplOptions.NoInlining)] get
         {
-            // Always null, so markup reading Item must handle a missing item.
-            return null;
+            return Item_Backing;
         }
         [MethodImpl(MethodImplOptions.NoInlining)] set
         {
-
+            Item_Backing = value;
         }        
     }
 

@@ -17,12 +17,12 @@ namespace SolmeTo
     internal static class DriveHelper
     {
         /// <summary>
-        /// This always returns true, whatever drive is passed.
+        /// True when the drive is the DVD drive of one of the host's changers.
         /// </summary>
         internal static bool IsInChanger(string drive)
         {
-
-            return true;  
+            return Microsoft.MediaCenter.Hosting.AddInHost.Current.MediaCenterEnvironment.MediaChangers.Exists(
+                changer => string.Equals(changer.DvdDrive.RootDirectory.Name, drive, StringComparison.OrdinalIgnoreCase));
         }
     }
 

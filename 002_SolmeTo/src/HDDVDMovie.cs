@@ -39,6 +39,8 @@ namespace SolmeTo
         {
             try
             {
+                this.Format = "HDDVD";
+                PopulateLocalMetadata(null);
             }
             catch (Exception)
             {
@@ -57,8 +59,12 @@ namespace SolmeTo
 
         }
 
+        /// <summary>
+        /// Details from the folder's metadata files.
+        /// </summary>
         void PopulateLocalMetadata(Object state)
         {
+            AddInCommon.LoadMetadata(this, true);
         }
 
         void MetadataOperationCompletionCheck(Object state)
@@ -74,11 +80,11 @@ namespace SolmeTo
         }
 
         /// <summary>
-        /// Currently returns null instead of a copy.
+        /// A new object with the same details, so the Visual Cache sees the update.
         /// </summary>
         internal override Movie Clone()
         {
-            return (null);
+            return (Movie)MemberwiseClone();
         }
 
         internal override void PlayMovie()

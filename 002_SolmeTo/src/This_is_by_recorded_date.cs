@@ -22,7 +22,7 @@ namespace SolmeTo
         /// <param name="entryPointInfo">Dictionary of AddIn entry point specific information.</param>
         public void Initialize(Dictionary<string, object> appInfo, Dictionary<string, object> entryPointInfo)
         {
-
+            Log.Initialise("SolmeTo");
         }
 
         /// <summary>
@@ -39,6 +39,8 @@ namespace SolmeTo
         /// <param name="host">AddInHost associated with the AddIn.</param>
         public void Launch(AddInHost host)
         {
+            // the library newest first
+            _session = AddInCommon.GoToBrowseLibraryPage(1);
         }
 
         private static string str_VersionInfo()

@@ -3,7 +3,7 @@
 // renderer in place of the host's. A page the add-in goes to is printed from its markup (the
 // resx:// resource names the model properties to show): its lists, choices and commands are
 // numbered, and a typed number invokes that item or command, other typed text goes into the
-// page's editable text, an empty line prints the page again. PlayMedia prints what it would play.
+// page's editable text; after each line the page is printed again. PlayMedia prints what it would play.
 // The recorder serves the recordings listed in recordings.txt, the changer the discs listed in
 // changers.txt (both in the current folder, described in the README).
 using System;
@@ -139,6 +139,7 @@ namespace Microsoft.MediaCenter.Hosting
         private readonly Stack<KeyValuePair<string, object>> m_pages = new Stack<KeyValuePair<string, object>>();
         private readonly List<Action> m_actions = new List<Action>();
         private EditableText m_text;
+        private bool m_rendered;
 
         public Session()
         {
@@ -164,24 +165,24 @@ namespace Microsoft.MediaCenter.Hosting
             Render();
         }
 
-        /// <summary>Handles one typed line: a number invokes, other text is typed, an empty line redraws.</summary>
+        /// <summary>Handles one typed line: a number invokes, other text is typed; then the page is printed again.</summary>
         public void Input(string line)
         {
             int number;
+            m_rendered = false;
             if (int.TryParse(line.Trim(), out number) && number >= 1 && number <= m_actions.Count)
                 m_actions[number - 1]();
             else if (line.Trim().Length > 0 && m_text != null)
                 m_text.Value = line.Trim();
-            else if (line.Trim().Length == 0)
+            if (!m_rendered && !AddInHost.Current.ApplicationContext.IsClosed)
                 Render();
-            else
-                AddInHost.Current.Output.WriteLine("?");
         }
 
         /// <summary>Prints the page shown from its markup: each Show element names a model property.</summary>
         public void Render()
         {
             TextWriter output = AddInHost.Current.Output;
+            m_rendered = true;
             m_actions.Clear();
             m_text = null;
             string source = m_pages.Peek().Key;

@@ -34,6 +34,8 @@ namespace SolmeTo.MovieMetadata
 
         internal MovieTitleAndReleaseYear(string title, ushort releaseyear)
         {
+            Title = title;
+            ReleaseYear = releaseyear;
         }
     }
 }
