@@ -35,6 +35,7 @@ namespace Tests
             Registry.SetValue(key, "MovieInfoCache", Path.Combine(Root, "cache"));
             Registry.SetValue(key, "FolderSearchDepth", 2, RegistryValueKind.DWord);
             Registry.SetValue(key, "MediaPlayerPath", "player.exe");
+            Registry.SetValue(@"HKEY_CURRENT_USER\SOFTWARE\Microsoft\Windows\CurrentVersion\Media Center\" + Path.Combine("Plugins", "SolmeTo"), "LogLevel", 3, RegistryValueKind.DWord);
 
             Backup(Matrix, "The Matrix", new DateTime(2020, 1, 1));
             Backup(Path.Combine("Kids", Alien), "Alien 2", new DateTime(2021, 1, 1));
@@ -93,6 +94,13 @@ namespace Tests
             entry.Initialize(new Dictionary<string, object>(), new Dictionary<string, object>());
             entry.Launch(Host);
             return (BrowseLibraryPage)Host.Session.CurrentPage;
+        }
+
+        /// <summary>The add-in's log (Log in BranonorLog.cs).</summary>
+        public static string LogText()
+        {
+            string path = Path.Combine(Path.GetTempPath() + "\\MediaCenterPluginLogs", Environment.UserName + "_SolmeTo.log");
+            return File.Exists(path) ? File.ReadAllText(path) : "";
         }
 
         internal static List<string> Titles(BrowseLibraryPage page)

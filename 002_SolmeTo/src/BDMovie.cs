@@ -85,8 +85,16 @@ namespace SolmeTo
             return (Movie)MemberwiseClone();
         }
 
+        /// <summary>
+        /// A disc plays through TMT from its drive, a folder plays as video from the folder.
+        /// </summary>
         internal override void PlayMovie()
         {
+            AddInCommon.log.writeVerbose("BDMovie::PlayMovie - {0} - {1}", FolderName, Title);
+            if (Path.GetPathRoot(FolderName) == FolderName)
+                TMT.PlayMovie(Path.Combine(FolderName, "BDMV"));
+            else
+                AddInHost.Current.MediaCenterEnvironment.PlayMedia(Microsoft.MediaCenter.MediaType.Video, FolderName, false);
         }
 
         void RefreshCDRomCompletionCheck(Object state)

@@ -418,8 +418,13 @@ namespace SolmeTo
 		{
 		}
 
+		/// <summary>
+		/// Choosing a movie shows its details page.
+		/// </summary>
 		void HandleMovieInvoked(object sender, EventArgs args)
 		{
+			Movie movie = (Movie)((CommandButton)sender).Item;
+			AddInCommon.g_session.GoToPage("resx://SolmeTo/SolmeTo.Resources/MovieDetailsPage", new Dictionary<String, Object> { { "Page", new MovieDetailsPage(movie, _movies) } });
 		}
 
 		void HandleChosenChanged(IPropertyObject sender, String property)

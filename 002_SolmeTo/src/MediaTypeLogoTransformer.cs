@@ -20,11 +20,31 @@ namespace SolmeTo
         [MarkupVisible]
         internal MediaTypeLogoTransformer()
         {
+            if (dvd == null)
+            {
+                hd = new Image("resx://SolmeTo/SolmeTo.Resources/Recording");
+                bd = new Image("resx://SolmeTo/SolmeTo.Resources/BD");
+                hddvd = new Image("resx://SolmeTo/SolmeTo.Resources/HDDVD");
+                wmv = new Image("resx://SolmeTo/SolmeTo.Resources/WMV");
+                start = new Image("resx://SolmeTo/SolmeTo.Resources/Branonor_Logo");
+                dvd = new Image("resx://SolmeTo/SolmeTo.Resources/DVD");
+            }
         }
 
+        /// <summary>
+        /// The logo of a MovieType; recorded TV has the recording logo, an unknown kind the start logo.
+        /// </summary>
         public object Transform(object value)
         {
-            return null;
+            switch ((MovieType)value)
+            {
+                case MovieType.DVD: return dvd;
+                case MovieType.BD: return bd;
+                case MovieType.HDDVD: return hddvd;
+                case MovieType.WMV: return wmv;
+                case MovieType.RECORDEDTV: return hd;
+                default: return start;
+            }
         }
  
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Management;
 using System.Windows.Forms;
 using ehiProxy;
@@ -24,16 +25,27 @@ namespace SolmeTo
         ArrayListDataSet _relatedMovies = null;
         ArrayListDataSet _commands = null;
 
+        const Int32 PageSize = 10;
+
         /// <summary>
-        /// Takes the selected movie and the full movie set.
+        /// Takes the selected movie and the full movie set: the related movies are the others of
+        /// its studio.
         /// </summary>
         internal MovieDetailsPage(Movie movie, ArrayListDataSet movies)
         {
+            _movie = movie;
+            _relatedMovies = new ArrayListDataSet(this);
+            foreach (Movie other in movies)
+                if (other != movie && MatchStudio(movie.Studio, other.Studio))
+                    _relatedMovies.Add(other);
+            _related_movies = new Choice(this, "Related movies", _relatedMovies);
+            _commands = new ArrayListDataSet(this);
+            _commands.Add(new CommandButton(this, "Play", movie, delegate { _movie.PlayMovie(); }));
+            _commands.Add(new CommandButton(this, "Back", HandleBackCommand));
+            _commands.Add(new CommandButton(this, "Page up", HandlePageUpCommand));
+            _commands.Add(new CommandButton(this, "Page down", HandlePageDownCommand));
         }
 
-        /// <summary>
-        /// The setter currently ignores the value, so the getter always returns false.
-        /// </summary>
         [MarkupVisible]
         internal Boolean WaitCursor
         {
@@ -43,6 +55,7 @@ namespace SolmeTo
             }
             set
             {
+                _waitCursor = value;
             }
         }
 
@@ -56,7 +69,7 @@ namespace SolmeTo
         }
 
         /// <summary>
-        /// Stays null until something assigns _related_movies.
+        /// The other movies of the studio.
         /// </summary>
         [MarkupVisible]
         internal Choice RelatedMovies
@@ -68,7 +81,7 @@ namespace SolmeTo
         }
 
         /// <summary>
-        /// Stays null until something assigns _commands.
+        /// Play, Back, Page up and Page down.
         /// </summary>
         [MarkupVisible]
         internal ArrayListDataSet Commands
@@ -80,23 +93,29 @@ namespace SolmeTo
         }
 
         /// <summary>
-        /// Always returns true, so every studio comparison counts as a match.
+        /// Studios match by name, case and surrounding spaces ignored; no studio matches none.
         /// </summary>
         Boolean MatchStudio(String non_decor, String match)
         {
-            return (true);
+            return (!String.IsNullOrEmpty(non_decor) && non_decor.Trim().Length > 0
+                && String.Equals(non_decor.Trim(), (match ?? "").Trim(), StringComparison.OrdinalIgnoreCase));
         }
 
         void HandleBackCommand(object sender, EventArgs args)
         {
+            AddInCommon.g_session.BackPage();
         }
 
         void HandlePageUpCommand(object sender, EventArgs args)
         {
+            if (_relatedMovies.Count > 0)
+                _related_movies.ChosenIndex = Math.Max(0, _related_movies.ChosenIndex - PageSize);
         }
 
         void HandlePageDownCommand(object sender, EventArgs args)
         {
+            if (_relatedMovies.Count > 0)
+                _related_movies.ChosenIndex = Math.Min(_relatedMovies.Count - 1, _related_movies.ChosenIndex + PageSize);
         }
     }
 }

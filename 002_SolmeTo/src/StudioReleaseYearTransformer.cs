@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Microsoft.MediaCenter.UI;
 using Microsoft.MediaCenter;
 using System.Windows.Forms;
@@ -19,11 +20,12 @@ namespace SolmeTo
         }
 
         /// <summary>
-        /// Currently always returns null, whatever value is passed in.
+        /// A movie's studio and release year, as "Studio, Year" (either alone when the other is missing).
         /// </summary>
         public Object Transform(object value)
         {
-            return (null);
+            Movie movie = (Movie)value;
+            return (String.Join(", ", new String[] { movie.Studio, movie.Year }.Where(text => !String.IsNullOrEmpty(text))));
         }
     }
 }

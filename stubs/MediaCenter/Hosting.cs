@@ -200,7 +200,7 @@ namespace Microsoft.MediaCenter.Hosting
                     continue;
                 if (show.HasAttribute("Transformer"))
                     value = Transformer(assembly, show.GetAttribute("Transformer")).Transform(value);
-                if (value == null)
+                if (value == null || value as string == "")
                     continue;
                 string label = show.GetAttribute("Label");
                 output.Write(label.Length > 0 ? label + ": " : "");
