@@ -21,7 +21,9 @@ namespace Tests
         {
             File.Delete("wmi-shares.txt");
             File.Delete("lsa-rights.txt");
-            Registry.LocalMachine.DeleteSubKeyTree(Key, false);
+            using (var key = Registry.LocalMachine.CreateSubKey(Key))
+                foreach (string name in new[] { "BroomShowStart", "BroomShowCopyToFolder", "NiveusMovieLoaderRoot", "NiveusMovieLoaderRipDrive", "BroomFilesFilter" })
+                    key.DeleteValue(name, false);
         }
 
         /// <summary>Runs Main; each message box that opens is read, then OK is pressed; onWindow gets the settings window.</summary>

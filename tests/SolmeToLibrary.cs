@@ -100,7 +100,9 @@ namespace Tests
         public static string LogText()
         {
             string path = Path.Combine(Path.GetTempPath() + "\\MediaCenterPluginLogs", Environment.UserName + "_SolmeTo.log");
-            return File.Exists(path) ? File.ReadAllText(path) : "";
+            // read while no writer has it open: under Mono a reader makes a writer's open fail
+            lock (typeof(Log).GetField("s_lock", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))
+                return File.Exists(path) ? File.ReadAllText(path) : "";
         }
 
         internal static List<string> Titles(BrowseLibraryPage page)

@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Xml;
 using System.Xml.Serialization;
 using SolmeTo.XML.DvdProfiler;
@@ -45,6 +46,48 @@ namespace SolmeTo
         /// The session the add-in's pages are shown in.
         /// </summary>
         internal static Session g_session;
+
+        /// <summary>
+        /// Raised when the content database changes (the loader writes it).
+        /// </summary>
+        internal static event WaitCallback ContentDataChanged;
+
+        private static readonly FileSystemWatcher s_contentdatawatcher = Watch(Settings.MovieInfoCache, "contentdata.db*", false, args =>
+        {
+            if (ContentDataChanged != null)
+                foreach (WaitCallback handler in ContentDataChanged.GetInvocationList())
+                    Guarded(handler, args);
+        });
+
+        /// <summary>
+        /// Watches a folder's files; each change is handed to the handler.
+        /// </summary>
+        internal static FileSystemWatcher Watch(string folder, string filter, bool subfolders, Action<FileSystemEventArgs> handler)
+        {
+            Directory.CreateDirectory(folder);
+            var watcher = new FileSystemWatcher(folder, filter) { IncludeSubdirectories = subfolders };
+            FileSystemEventHandler changed = (sender, args) => Guarded(state => handler(args), args);
+            watcher.Changed += changed;
+            watcher.Created += changed;
+            watcher.Deleted += changed;
+            watcher.EnableRaisingEvents = true;
+            return watcher;
+        }
+
+        /// <summary>
+        /// A change handler that fails is logged; the watching goes on.
+        /// </summary>
+        internal static void Guarded(WaitCallback handler, object state)
+        {
+            try
+            {
+                handler(state);
+            }
+            catch (Exception e)
+            {
+                Log.WriteEntry(1, e);
+            }
+        }
 
         /// <summary>
         /// Shows the browse page in a new session, starting on a pivot (BrowseLibraryPage).

@@ -55,6 +55,7 @@ namespace SolmeTo
         /// from the registry.
         /// </summary>
         static int s_loglevel = 0;
+        static readonly object s_lock = new object();
 
         private Log()
         {
@@ -118,10 +119,9 @@ namespace SolmeTo
             }
 
             // The file is opened in append mode and closed after each entry, so the file is never
-            // left open between entries. Writers running in parallel can still clash.
-            StreamWriter file1 = new StreamWriter(logfile1, true);
-            file1.WriteLine(content);
-            file1.Close();
+            // left open between entries; writers take turns.
+            lock (s_lock)
+                File.AppendAllText(logfile1, content + Environment.NewLine);
         }
 
 
@@ -145,9 +145,8 @@ namespace SolmeTo
                 Directory.CreateDirectory(logdir);
             }
 
-            StreamWriter file1 = new StreamWriter(logfile1, true);
-            file1.WriteLine(content);
-            file1.Close();
+            lock (s_lock)
+                File.AppendAllText(logfile1, content + Environment.NewLine);
         }
 
 
@@ -183,9 +182,8 @@ namespace SolmeTo
                 Directory.CreateDirectory(logdir);
             }
 
-            StreamWriter file1 = new StreamWriter(logfile1, true);
-            file1.WriteLine(content);
-            file1.Close();
+            lock (s_lock)
+                File.AppendAllText(logfile1, content + Environment.NewLine);
 
             // The UTC time is stored in the exception's Data for code that catches it later.
             e.Data["ExecutionTime"] = DateTime.UtcNow;

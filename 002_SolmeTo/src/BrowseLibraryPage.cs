@@ -100,6 +100,10 @@ namespace SolmeTo
 			_debounce_movie_list_location_timer = new System.Threading.Timer(DebounceMovieListLocationCallback);
 			_refresh_movie_list_timer = new System.Threading.Timer(RefreshMovieListTimerCallback);
 			Movie.GlobalChangedResort += delegate { _refresh_movie_list_timer.Change(ResortDelay, Timeout.Infinite); };
+			Movie.GlobalChanged += HandleMovieChanged;
+			_dn = new DeviceNotifier();
+			_dn.MediaArrived += delegate(object o, String drive, DriveType type) { HandleMediaArrived(drive); };
+			_dn.MediaRemoved += delegate(object o, String drive, DriveType type) { HandleMediaRemoved(drive); };
 
 			BuildPivots(pivot);
 			RefreshUniquePaths(null);
@@ -379,6 +383,7 @@ namespace SolmeTo
 				case 4: movies = _genre_list; break;
 				default: movies = _studio_list; break;
 			}
+			Object focused = _biglist.Content.Cast<CommandButton>().Where(button => button.Focus).Select(button => button.Item).FirstOrDefault();
 			ArrayListDataSet content = new ArrayListDataSet(this);
 			foreach (Movie movie in movies)
 			{
@@ -388,7 +393,7 @@ namespace SolmeTo
 				content.Add(button);
 			}
 			if (content.Count > 0)
-				((CommandButton)content[0]).Focus = true;
+				(content.Cast<CommandButton>().FirstOrDefault(button => button.Item == focused) ?? (CommandButton)content[0]).Focus = true;
 			_biglist.Content = content;
 		}
 
@@ -412,10 +417,24 @@ namespace SolmeTo
 		/// </summary>
 		void HandleMediaArrived(String drive)
 		{
+			_drive_insert_event = true;
+			AddDiscMovie(drive);
 		}
 
 		void HandleMediaRemoved(String drive)
 		{
+			_drive_remove_event = true;
+			RemoveDiscMovie(drive);
+		}
+
+		/// <summary>
+		/// A listed movie changed: the lists show it again.
+		/// </summary>
+		void HandleMovieChanged(Movie movie)
+		{
+			lock (_lock)
+				if (_movies != null && _movies.Contains(movie))
+					PopulateLists();
 		}
 
 		/// <summary>
@@ -440,12 +459,31 @@ namespace SolmeTo
 				_debounce_movie_list_location_timer.Change(JumpInListDelay, Timeout.Infinite);
 		}
 
+		/// <summary>
+		/// Adds the movie of the disc in a drive.
+		/// </summary>
 		void AddDiscMovie(object state)
 		{
+			lock (_lock)
+			{
+				AddMovie(_movies, () => MovieFactory.CreateFromDiscInDrive(new DriveInfo((String)state)));
+				PopulateLists();
+				_drive_insert_event = false;
+			}
 		}
 
+		/// <summary>
+		/// Drops the movies of the disc that left a drive.
+		/// </summary>
 		void RemoveDiscMovie(object state)
 		{
+			lock (_lock)
+			{
+				foreach (Movie movie in _movies.Cast<Movie>().Where(movie => String.Equals(movie.FolderName, (String)state, StringComparison.OrdinalIgnoreCase)).ToList())
+					_movies.Remove(movie);
+				PopulateLists();
+				_drive_remove_event = false;
+			}
 		}
 
 		/// <summary>

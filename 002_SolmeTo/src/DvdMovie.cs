@@ -132,6 +132,9 @@ namespace SolmeTo
             this.ErrorText = "";
             this.FileSourceIndicator = "external://file.png";
 
+            this.FolderName = foldername;
+            AddInCommon.LoadMetadata(this, false);
+            WatchBackupFolder();
         }
 
         /// <summary>
@@ -208,6 +211,7 @@ namespace SolmeTo
             this.ZzzLocalBackupStatus = false;
             this.ZzzCopyInProgress = false;
             this.DeleteEligibility = DateTime.Now.AddSeconds(0);
+            WatchContentData();
         }
 
         /// <summary>
@@ -260,6 +264,7 @@ namespace SolmeTo
             this.ErrorKey = 0;
             this.ErrorText = "";
 
+            WatchContentData();
         }
 
         /// <summary>
@@ -282,7 +287,7 @@ namespace SolmeTo
             {
                 this.Title = String.Format("{0}", m_dvdID);
             }
-
+            MovieNotifyGlobalChanged(this);
         }
 
         /// <summary>
@@ -336,6 +341,41 @@ namespace SolmeTo
             }
 
         }
+
+        #region Change handling
+
+        private FileSystemWatcher m_watcher;
+
+        /// <summary>
+        /// A backup folder is followed: the backup's size, dvdid.xml's title and the metadata follow
+        /// its files, the backup state and error the content database.
+        /// </summary>
+        private void WatchBackupFolder()
+        {
+            m_watcher = AddInCommon.Watch(m_sourcepath, "*", true, args =>
+            {
+                if (args.FullPath.StartsWith(m_walkpath))
+                    xml_UpdateFileSize(args);
+                else if (args.FullPath == m_dvdidxmlpath)
+                    ReloadTitleFromDvdIdXml(args);
+                else if (args.FullPath.StartsWith(m_metadatapath))
+                    ReloadMetadata(args);
+            });
+            AddInCommon.ContentDataChanged += backup_UpdateStatusLocalBackup;
+        }
+
+        /// <summary>
+        /// A disc in a changer or drive is followed: its title and details come from the content
+        /// database, now and when it changes.
+        /// </summary>
+        private void WatchContentData()
+        {
+            AddInCommon.ContentDataChanged += changer_UpdateTitleInChanger;
+            AddInCommon.ContentDataChanged += changer_UpdateMetadataInChanger;
+            System.Threading.ThreadPool.QueueUserWorkItem(state => AddInCommon.Guarded(changer_UpdateTitleInChanger, state));
+        }
+
+        #endregion
 
         #region Methods
 

@@ -23,7 +23,6 @@ namespace SolmeTo
                 movie = new HDDVDMovie(foldername);
             else
                 return null;
-            movie.FolderName = foldername;
             movie.DateAdded = Directory.GetLastWriteTime(foldername);
             return movie;
         }

@@ -26,6 +26,7 @@ namespace SolmeTo
         private string m_programkey;
         private string m_channelkey;
         private string m_seriesname;
+        private FileSystemWatcher m_watcher;
 
 
         internal RecordedTvMovie()
@@ -66,7 +67,7 @@ namespace SolmeTo
             this.ErrorKey = 0;
             this.ErrorText = "";
             this.Studio = "";
-            this.VirtualPath = "";
+            this.VirtualPath = item.RecordedContentUrl;
             this.ZzzPath = "";
             this.IsInChanger = false;
             this.LocalBackupStatus = false;
@@ -74,6 +75,8 @@ namespace SolmeTo
             this.ZzzCopyInProgress = false;
             this.LeadPerformer = "";
 
+            if (Directory.Exists(Path.GetDirectoryName(this.VirtualPath)))
+                m_watcher = AddInCommon.Watch(Path.GetDirectoryName(this.VirtualPath), Path.GetFileName(this.VirtualPath), false, xml_UpdateFileSize);
         }
 
         #region Methods
@@ -142,13 +145,14 @@ namespace SolmeTo
 
         #region Log File Handling
 
+        /// <summary>
+        /// The size of the folder of the recorded content (VirtualPath).
+        /// </summary>
         private void xml_UpdateFileSize(object e)
         {
-            // This uses Genre as a file path, and the constructor sets Genre to "".
-            // Path.GetDirectoryName then gives no usable directory.
-            if (this.FileSize != AddInCommon.GetDirectorySize(new DirectoryInfo(Path.GetDirectoryName(this.Genre))))
+            if (this.FileSize != AddInCommon.GetDirectorySize(new DirectoryInfo(Path.GetDirectoryName(this.VirtualPath))))
             {
-                this.FileSize = AddInCommon.GetDirectorySize(new DirectoryInfo(Path.GetDirectoryName(this.Genre)));
+                this.FileSize = AddInCommon.GetDirectorySize(new DirectoryInfo(Path.GetDirectoryName(this.VirtualPath)));
                 this.MovieNotifyChanged();
             }
         }

@@ -5,7 +5,9 @@
 // numbered, and a typed number invokes that item or command, other typed text goes into the
 // page's editable text; after each line the page is printed again. PlayMedia prints what it would play.
 // The recorder serves the recordings listed in recordings.txt, the changer the discs listed in
-// changers.txt (both in the current folder, described in the README).
+// changers.txt (both in the current folder, described in the README). The disc drive is a plain
+// stand-in too: typed "/arrive <drive>" or "/remove <drive>" broadcasts the volume message
+// (WM_DEVICECHANGE) to the windows, as Windows does when a disc is inserted or removed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,6 +15,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
+using System.Runtime.InteropServices;
 using System.Xml;
 using Microsoft.MediaCenter.Guide;
 using Microsoft.MediaCenter.GuidePlatform;
@@ -170,7 +173,9 @@ namespace Microsoft.MediaCenter.Hosting
         {
             int number;
             m_rendered = false;
-            if (int.TryParse(line.Trim(), out number) && number >= 1 && number <= m_actions.Count)
+            if (line.StartsWith("/arrive ") || line.StartsWith("/remove "))
+                DiscDrive.Broadcast(line.StartsWith("/arrive "), line.Substring(8).Trim());
+            else if (int.TryParse(line.Trim(), out number) && number >= 1 && number <= m_actions.Count)
                 m_actions[number - 1]();
             else if (line.Trim().Length > 0 && m_text != null)
                 m_text.Value = line.Trim();
@@ -258,6 +263,49 @@ namespace Microsoft.MediaCenter.Hosting
         private static ITransformer Transformer(Assembly assembly, string type)
         {
             return (ITransformer)Activator.CreateInstance(assembly.GetType(type, true), true);
+        }
+    }
+}
+
+namespace Microsoft.MediaCenter
+{
+    /// <summary>
+    /// The disc drive stand-in: tells the windows that a disc arrived in or left a drive.
+    /// </summary>
+    public static class DiscDrive
+    {
+        private const int WM_DEVICECHANGE = 0x0219, DBT_DEVICEARRIVAL = 0x8000, DBT_DEVICEREMOVECOMPLETE = 0x8004, DBT_DEVTYP_VOLUME = 2;
+
+        /// <summary>
+        /// Sends DEV_BROADCAST_VOLUME for the drive: its unit is its letter (A: is 0), or where drives
+        /// have no letters (Unix) its place among the mounted volumes (DriveInfo.GetDrives).
+        /// </summary>
+        public static void Broadcast(bool arrival, string drive)
+        {
+            int unit = Path.DirectorySeparatorChar == '/'
+                ? Array.FindIndex(DriveInfo.GetDrives(), d => d.Name == drive.TrimEnd('/') || d.Name == drive)
+                : char.ToUpperInvariant(drive[0]) - 'A';
+            if (unit < 0)
+                throw new ArgumentException("no such drive: " + drive);
+            IntPtr volume = Marshal.AllocHGlobal(20);
+            try
+            {
+                foreach (int i in new[] { 0, 1, 2, 3, 4 })
+                    Marshal.WriteInt32(volume, i * 4, new[] { 20, DBT_DEVTYP_VOLUME, 0, 1 << unit, 0 }[i]);
+                Type window = typeof(System.Windows.Forms.NativeWindow);
+                var windows = (Hashtable)window.GetField("window_collection", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                MethodInfo dispatch = window.GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Static);
+                object message = Enum.ToObject(dispatch.GetParameters()[1].ParameterType, WM_DEVICECHANGE);
+                IntPtr[] handles;
+                lock (windows.SyncRoot)
+                    handles = windows.Keys.Cast<IntPtr>().ToArray();
+                foreach (IntPtr handle in handles)
+                    dispatch.Invoke(null, new object[] { handle, message, new IntPtr(arrival ? DBT_DEVICEARRIVAL : DBT_DEVICEREMOVECOMPLETE), volume });
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(volume);
+            }
         }
     }
 }
