@@ -214,8 +214,15 @@ namespace SolmeTo
         internal static void LoadMetadata(Movie movie, bool overwrite)
         {
             METADATA metadata = ReadMetadata(Path.Combine(movie.FolderName, "metadata"));
-            if (metadata == null)
-                return;
+            if (metadata != null)
+                ApplyMetadata(movie, metadata, overwrite);
+        }
+
+        /// <summary>
+        /// Fill a movie's details from metadata read.
+        /// </summary>
+        internal static void ApplyMetadata(Movie movie, METADATA metadata, bool overwrite)
+        {
             Func<string, string, string> pick = (current, found) => found.Length > 0 && (overwrite || current.Length == 0) ? found : current;
             movie.Director = pick(movie.Director, GetCastFromMetadata(metadata, "Director", 2));
             movie.Genre = pick(movie.Genre, GetGenreFromMetadata(metadata, "Genre", 2));

@@ -149,8 +149,6 @@ namespace SolmeTo
             m_sourcepath = m_drive;
             if (DriveHelper.IsInChanger(m_drive))
             {
-                // IsInChanger always returns true as shown, so the else branch below never runs at
-                // present.
                 m_dvdID = AddInCommon.GetDirectoryNameFromDiscLabel(Path.GetFileName(disc.Name));
             }
             else

@@ -26,6 +26,7 @@ namespace SolmeTo
         String _movieDirector = null;
         String _movieReleaseDate = null;
         DateTime _moviePlayCountResetTime;
+        FileSystemWatcher m_watcher;
 
         internal HDDVDMovie() : base()
         {
@@ -41,6 +42,7 @@ namespace SolmeTo
             {
                 this.Format = "HDDVD";
                 PopulateLocalMetadata(null);
+                m_watcher = AddInCommon.Watch(foldername, "*", true, MetadataOperationCompletionCheck);
             }
             catch (Exception)
             {
@@ -67,16 +69,29 @@ namespace SolmeTo
             AddInCommon.LoadMetadata(this, true);
         }
 
+        /// <summary>
+        /// A change in the folder's metadata files hands the metadata read on.
+        /// </summary>
         void MetadataOperationCompletionCheck(Object state)
         {
+            String metadatafolder = Path.Combine(FolderName, "metadata");
+            if (!((FileSystemEventArgs)state).FullPath.StartsWith(metadatafolder))
+                return;
+            METADATA metadata = AddInCommon.ReadMetadata(metadatafolder);
+            if (metadata != null)
+                MetadataFetchCompleted(FolderName, metadata, metadatafolder);
         }
 
         void MetadataFetchCompleted(String foldername, METADATA m, String x)
         {
+            AddInCommon.ApplyMetadata(this, m, true);
+            ExtendedMetadataFetchCompleted(m);
         }
 
         void ExtendedMetadataFetchCompleted(Object state)
         {
+            MovieNotifyChanged();
+            MovieNotifyGlobalChanged(this);
         }
 
         /// <summary>
