@@ -112,7 +112,7 @@ namespace Tests
             Assert.Equal(1, Value("BroomShowStart"));
             Assert.Equal(0, Value("BroomShowCopyToFolder"));
             Assert.Equal("Video", Value("NiveusMovieLoaderRoot"));
-            Assert.Equal("E:", BranonorMovieLoader.Config.RipDrive);
+            Assert.Equal("E:", Value("NiveusMovieLoaderRipDrive"));
             Assert.Equal(new[] { "Movies", "TV" }, Value("BroomFilesFilter"));
             var shares = File.ReadAllLines("wmi-shares.txt");
             Assert.Equal(2, shares.Length);
@@ -125,7 +125,7 @@ namespace Tests
         public void L2_NetworkServiceGetsNoRight_AndWithoutDiscManagementTheRootIsKept()
         {
             Shares("Movies");
-            BranonorMovieLoader.Config.Root = @"D:\Library";
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + Key, "NiveusMovieLoaderRoot", @"D:\Library");
             Assert.Equal(new[] { "Configuration updated successfully." }, Run(new[] { Settings(networkService: true, manageDiscs: false) }));
 
             Assert.Equal(@"D:\Library", Value("NiveusMovieLoaderRoot"));

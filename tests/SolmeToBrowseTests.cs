@@ -29,7 +29,7 @@ namespace Tests
             Assert.Equal("News at Ten", SolmeToLibrary.Titles(page).Last());
             Assert.Contains("[7] Film BD  (BD)", m_library.Output.ToString());
 
-            Movie matrix = page.Movies.Cast<Movie>().Single(m => m.Title == "The Matrix");
+            Movie matrix = SolmeToLibrary.Shown(page).Single(m => m.Title == "The Matrix");
             Assert.Equal(new[] { "Sci-Fi", "Warner", "1999" }, new[] { matrix.Genre, matrix.Studio, matrix.Year });
             Assert.Equal(1000, matrix.FileSize);
 

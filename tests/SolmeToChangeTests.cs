@@ -67,7 +67,7 @@ namespace Tests
             try
             {
                 BrowseLibraryPage page = m_library.Launch(new ByType());
-                Movie movie = page.Movies.Cast<Movie>().Single(m => m.MovieGuid == new Guid(id));
+                Movie movie = SolmeToLibrary.Shown(page).Single(m => m.MovieGuid == new Guid(id));
 
                 File.WriteAllBytes(Path.Combine(folder, "backup", "VIDEO_TS", "VTS_01_2.VOB"), new byte[250000]);
                 QualeTixTests.WaitFor(() => movie.FileSize == 251000);

@@ -110,6 +110,11 @@ namespace Tests
             return page.GalleryPivot.Content.Cast<CommandButton>().Select(button => button.Description).ToList();
         }
 
+        internal static IEnumerable<Movie> Shown(BrowseLibraryPage page)
+        {
+            return page.GalleryPivot.Content.Cast<CommandButton>().Select(button => (Movie)button.Item);
+        }
+
         internal static string Focused(BrowseLibraryPage page)
         {
             return page.GalleryPivot.Content.Cast<CommandButton>().Single(button => button.Focus).Description;

@@ -159,17 +159,6 @@ namespace SolmeTo
 			}
 		}
 
-		/// <summary>
-		/// All the movies found, in no order.
-		/// </summary>
-		internal ArrayListDataSet Movies
-		{
-			get
-			{
-				return (_movies);
-			}
-		}
-
 		void BuildPivots(int pivot)
 		{
 			_biglist = new GalleryPivot(this, "Movies", new ArrayList { "type", "date added", "title", "year", "genre", "studio" });

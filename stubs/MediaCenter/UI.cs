@@ -97,10 +97,6 @@ namespace Microsoft.MediaCenter.UI
         private IList m_options = new ArrayList();
         private int m_chosen;
 
-        public Choice(IModelItemOwner owner, string description) : base(owner, description)
-        {
-        }
-
         public Choice(IModelItemOwner owner, string description, IList options) : base(owner, description)
         {
             m_options = options;
@@ -125,12 +121,6 @@ namespace Microsoft.MediaCenter.UI
                 FirePropertyChanged("ChosenIndex");
                 FirePropertyChanged("Chosen");
             }
-        }
-
-        public object Chosen
-        {
-            get { return m_options.Count == 0 ? null : m_options[m_chosen]; }
-            set { ChosenIndex = m_options.IndexOf(value); }
         }
     }
 

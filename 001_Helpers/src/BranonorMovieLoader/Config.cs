@@ -23,7 +23,6 @@ namespace BranonorMovieLoader
         internal static string Root
         {
             get { return HKLM.ReadSZ(Key, "NiveusMovieLoaderRoot", string.Empty); }
-            set { HKLM.WriteSZ(Key, "NiveusMovieLoaderRoot", value); }
         }
 
         /// <summary>
@@ -31,7 +30,6 @@ namespace BranonorMovieLoader
         /// </summary>
         internal static string RipDrive
         {
-            get { return HKLM.ReadSZ(Key, "NiveusMovieLoaderRipDrive", string.Empty); }
             set { HKLM.WriteSZ(Key, "NiveusMovieLoaderRipDrive", value); }
         }
     }
