@@ -38,6 +38,7 @@ namespace Tests
             Directory.CreateDirectory(drive);
             m_library.Row(new Guid(id).ToString(), "Inserted Disc", "", "", "", 0);
             Run("mount", "--bind \"" + disc + "\" \"" + drive + "\"");
+            bool mounted = true;
             try
             {
                 BrowseLibraryPage page = m_library.Launch(new ByType());
@@ -48,10 +49,17 @@ namespace Tests
                 m_library.Host.Session.Input("/remove " + drive);
                 Assert.DoesNotContain("Inserted Disc", SolmeToLibrary.Titles(page));
                 Assert.Equal(6, SolmeToLibrary.Titles(page).Count);
+
+                // once unmounted the drive is gone: the stand-in says so and the host goes on
+                Run("umount", "\"" + drive + "\"");
+                mounted = false;
+                m_library.Host.Session.Input("/remove " + drive);
+                Assert.Contains("no such drive: " + drive, m_library.Output.ToString());
             }
             finally
             {
-                Run("umount", "\"" + drive + "\"");
+                if (mounted)
+                    Run("umount", "\"" + drive + "\"");
             }
         }
 
@@ -79,7 +87,8 @@ namespace Tests
                 m_library.Sql("UPDATE contentdata SET localbackupstatus = 0 WHERE mduuid = @p0", id);
                 QualeTixTests.WaitFor(() => !movie.LocalBackupStatus);
 
-                File.WriteAllText(Path.Combine(folder, "dvdid.xml"), "<DISC><NAME>Work Done</NAME><ID>1|2</ID></DISC>");
+                // replaced through a new file renamed over it, as sed -i and most editors save
+                Run("sed", "-i \"s/Work In Progress/Work Done/\" \"" + Path.Combine(folder, "dvdid.xml") + "\"");
                 QualeTixTests.WaitFor(() => SolmeToLibrary.Titles(page).Contains("Work Done"));
 
                 Directory.CreateDirectory(Path.Combine(folder, "metadata"));

@@ -55,7 +55,7 @@ namespace Tests
         {
             BrowseLibraryPage page = m_library.Launch(new ByType());
             string movie = Path.Combine(m_library.Movies, SolmeToLibrary.Matrix);
-            Assert.Equal("PlayMedia Video: player.exe \"" + Path.Combine(movie, "backup", "VIDEO_TS\\VIDEO_TS.IFO") + "\"", Play(Choose(page, "The Matrix")));
+            Assert.Equal("PlayMedia Video: player.exe \"" + Path.Combine(movie, "backup", "VIDEO_TS", "VIDEO_TS.IFO") + "\"", Play(Choose(page, "The Matrix")));
             Assert.Equal("PlayMedia Dvd: /", Play(Choose(page, "Changer Movie")));
             Assert.Equal("PlayMedia Video: " + Path.Combine(m_library.Movies, "Film BD"), Play(Choose(page, "Film BD")));
             Assert.Equal("PlayMedia Video: " + Path.Combine(m_library.Root, "news.wtv"), Play(Choose(page, "News at Ten")));

@@ -70,6 +70,7 @@ namespace SolmeTo
             watcher.Changed += changed;
             watcher.Created += changed;
             watcher.Deleted += changed;
+            watcher.Renamed += (sender, args) => changed(sender, args);
             watcher.EnableRaisingEvents = true;
             return watcher;
         }

@@ -438,7 +438,7 @@ namespace SolmeTo
                 AddInCommon.log.writeVerbose("DvdMovie::PlayMovie - Playback from disk {0} - {1}", MovieGuid, Title);
                 // The IFO path is wrapped in quotes so that spaces in the backup path do not split
                 // it into separate arguments.
-                AddInHost.Current.MediaCenterEnvironment.PlayMedia(MediaType.Video, AddInCommon.g_mediaplayerpath + " " + "\"" + Path.Combine(m_walkpath, "VIDEO_TS\\VIDEO_TS.IFO") + "\"", false);
+                AddInHost.Current.MediaCenterEnvironment.PlayMedia(MediaType.Video, AddInCommon.g_mediaplayerpath + " " + "\"" + Path.Combine(m_walkpath, "VIDEO_TS", "VIDEO_TS.IFO") + "\"", false);
             }
         }
             

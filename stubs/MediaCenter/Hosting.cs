@@ -286,7 +286,10 @@ namespace Microsoft.MediaCenter
                 ? Array.FindIndex(DriveInfo.GetDrives(), d => d.Name == drive.TrimEnd('/') || d.Name == drive)
                 : char.ToUpperInvariant(drive[0]) - 'A';
             if (unit < 0)
-                throw new ArgumentException("no such drive: " + drive);
+            {
+                Hosting.AddInHost.Current.Output.WriteLine("no such drive: " + drive);
+                return;
+            }
             IntPtr volume = Marshal.AllocHGlobal(20);
             try
             {
