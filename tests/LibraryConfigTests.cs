@@ -106,7 +106,9 @@ namespace Tests
         [Fact]
         public void L2_AppliesSettingsSharesAndRight()
         {
-            Shares("Movies", "alice");
+            Shares("Movies");
+            string kept = "Kept\t" + m_dir + "\talice\told";
+            File.AppendAllLines("wmi-shares.txt", new[] { kept });
             Assert.Equal(new[] { "Configuration updated successfully." }, Run(new[] { Settings() }));
 
             Assert.Equal(1, Value("BroomShowStart"));
@@ -116,8 +118,9 @@ namespace Tests
             Assert.Equal(new[] { "Movies", "TV" }, Value("BroomFilesFilter"));
             var shares = File.ReadAllLines("wmi-shares.txt");
             Assert.Equal(2, shares.Length);
-            Assert.Contains(shares, line => line.StartsWith("Movies\t") && line.EndsWith("\talice\tsecret"));
-            Assert.Contains(shares, line => line.StartsWith("alice\t") && line.EndsWith("\t\t"));
+            // recreated at its path with the account; a share that has the account already is left as it is
+            Assert.Contains("Movies\t" + Path.Combine(m_dir, "Movies") + "\talice\tsecret", shares);
+            Assert.Contains(kept, shares);
             Assert.Equal(new[] { "alice\tSeNetworkLogonRight" }, File.ReadAllLines("lsa-rights.txt"));
         }
 

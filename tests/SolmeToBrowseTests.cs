@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using Microsoft.MediaCenter.Hosting;
 using Microsoft.MediaCenter.UI;
+using Microsoft.Win32;
 using SolmeTo;
 using Xunit;
 
@@ -32,6 +33,21 @@ namespace Tests
             Movie matrix = SolmeToLibrary.Shown(page).Single(m => m.Title == "The Matrix");
             Assert.Equal(new[] { "Sci-Fi", "Warner", "1999" }, new[] { matrix.Genre, matrix.Studio, matrix.Year });
             Assert.Equal(1000, matrix.FileSize);
+
+            // without a MovieInfoCache value the content database is kept in the user's application data
+            const string key = @"HKEY_CURRENT_USER\SOFTWARE\Nine Lives\Nebula\MovieLibrary";
+            object cache = Registry.GetValue(key, "MovieInfoCache", null);
+            Registry.CurrentUser.OpenSubKey(Settings.RootKey, true).DeleteValue("MovieInfoCache");
+            try
+            {
+                typeof(Settings).TypeInitializer.Invoke(null, null);
+                Assert.Equal(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CoolPlayer"), Settings.MovieInfoCache);
+            }
+            finally
+            {
+                Registry.SetValue(key, "MovieInfoCache", cache);
+                typeof(Settings).TypeInitializer.Invoke(null, null);
+            }
 
             page = m_library.Launch(new ByDateAdded());
             Assert.Equal(new[] { "Changer Movie", "News at Ten", "Alien 2", "The Matrix", SolmeToLibrary.NoTitle, "Film BD" }, SolmeToLibrary.Titles(page));

@@ -50,6 +50,13 @@ namespace Tests
                 Assert.DoesNotContain("Inserted Disc", SolmeToLibrary.Titles(page));
                 Assert.Equal(6, SolmeToLibrary.Titles(page).Count);
 
+                // outside the changer the disc's id is the machine's name and the disc's
+                File.WriteAllText("changers.txt", "");
+                m_library.Host.Session.Input("/arrive " + drive);
+                QualeTixTests.WaitFor(() => SolmeToLibrary.Titles(page).Contains(Environment.MachineName + "-" + id));
+                m_library.Host.Session.Input("/remove " + drive);
+                Assert.Equal(6, SolmeToLibrary.Titles(page).Count);
+
                 // once unmounted the drive is gone: the stand-in says so and the host goes on
                 Run("umount", "\"" + drive + "\"");
                 mounted = false;
@@ -58,6 +65,7 @@ namespace Tests
             }
             finally
             {
+                File.WriteAllText("changers.txt", "/\t" + SolmeToLibrary.Changer + "\n");
                 if (mounted)
                     Run("umount", "\"" + drive + "\"");
             }

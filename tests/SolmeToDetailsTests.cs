@@ -56,6 +56,8 @@ namespace Tests
             BrowseLibraryPage page = m_library.Launch(new ByType());
             string movie = Path.Combine(m_library.Movies, SolmeToLibrary.Matrix);
             Assert.Equal("PlayMedia Video: player.exe \"" + Path.Combine(movie, "backup", "VIDEO_TS", "VIDEO_TS.IFO") + "\"", Play(Choose(page, "The Matrix")));
+            Movie clone = SolmeToLibrary.Shown(page).Single(m => m.Title == "The Matrix").Clone();
+            Assert.Equal("PlayMedia Video: player.exe \"" + Path.Combine(movie, "backup", "VIDEO_TS", "VIDEO_TS.IFO") + "\"", Play(new MovieDetailsPage(clone, new ArrayListDataSet())));
             Assert.Equal("PlayMedia Dvd: /", Play(Choose(page, "Changer Movie")));
             Assert.Equal("PlayMedia Video: " + Path.Combine(m_library.Movies, "Film BD"), Play(Choose(page, "Film BD")));
             Assert.Equal("PlayMedia Video: " + Path.Combine(m_library.Root, "news.wtv"), Play(Choose(page, "News at Ten")));

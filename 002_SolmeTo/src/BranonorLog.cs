@@ -104,9 +104,8 @@ namespace SolmeTo
                 return;
 
             string user = System.Environment.UserName;
-            // The "hh" format is a 12-hour clock with no AM/PM marker, so morning and evening
-            // entries look the same.
-            string timestamp = String.Format("{0:yyyy/MM/dd hh:mm:ss}: ", DateTime.Now);
+            // The "HH" format is a 24-hour clock, so entries sort by their time.
+            string timestamp = String.Format("{0:yyyy/MM/dd HH:mm:ss}: ", DateTime.Now);
             // The timestamp is joined to the format string before formatting, so braces in the
             // timestamp would count as placeholders; the date pattern contains none.
             string content = String.Format(timestamp + format, args);

@@ -66,9 +66,8 @@ namespace SolmeTo
         {
             string[] removablePrefixes = new string[] { "the ", "a ", "an " };
             string name = displayname.ToLower();
-            // Trim returns a new string that is thrown away, so leading spaces stop a prefix
-            // match.
-            name.Trim();
+            // Leading and trailing spaces are trimmed before a prefix is matched.
+            name = name.Trim();
 
             // The prefixes are checked in order and only the first match is removed, so "The
             // A-Team" loses just "The ". The original casing of the rest is kept.
@@ -77,7 +76,7 @@ namespace SolmeTo
                 // See if this prefix is in the title
                 if (name.StartsWith(prefix))
                 {
-                    displayname = displayname.Remove(0, prefix.Length);
+                    displayname = displayname.Trim().Remove(0, prefix.Length);
                     return displayname;
                 }
             }

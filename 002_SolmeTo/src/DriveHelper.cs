@@ -40,6 +40,7 @@ namespace SolmeTo
             if (key != null)
             {
                 object obj1 = key.GetValue(name, defaultvalue);
+                key.Close();
                 if ((obj1 != System.DBNull.Value))
                     result = (string)obj1;
             }
@@ -57,6 +58,7 @@ namespace SolmeTo
             if (key != null)
             {
                 object obj1 = key.GetValue(name, defaultvalue);
+                key.Close();
                 if ((obj1 != System.DBNull.Value))
                     result = (string[])obj1;
             }
@@ -74,6 +76,7 @@ namespace SolmeTo
             if (key != null)
             {
                 object obj1 = key.GetValue(name, defaultvalue);
+                key.Close();
                 if ((obj1 != System.DBNull.Value))
                     result = (string)obj1;
             }
@@ -88,6 +91,7 @@ namespace SolmeTo
             if (key != null)
             {
                 object obj1 = key.GetValue(name, defaultvalue);
+                key.Close();
                 if ((obj1 != System.DBNull.Value))
                     result = (string[])obj1;
             }
@@ -106,6 +110,7 @@ namespace SolmeTo
             if (key != null)
             {
                 object obj1 = key.GetValue(name, defaultvalue);
+                key.Close();
                 if ((obj1 != System.DBNull.Value))
                     result = (int)obj1;
             }

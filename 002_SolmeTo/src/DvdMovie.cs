@@ -147,6 +147,7 @@ namespace SolmeTo
 
             m_drive = Path.GetPathRoot(disc.Name);
             m_sourcepath = m_drive;
+            m_dvdidxmlpath = Path.Combine(disc.RootDirectory.FullName, "dvdid.xml");
             if (DriveHelper.IsInChanger(m_drive))
             {
                 m_dvdID = AddInCommon.GetDirectoryNameFromDiscLabel(Path.GetFileName(disc.Name));
@@ -155,16 +156,14 @@ namespace SolmeTo
             {
                 System.Diagnostics.Debug.WriteLine(String.Format("DvdMovie::DvdMovie1(): Disc in {0} is not in the changer", m_drive));
                 // A disc outside the changer gets an ID of machine name plus volume label, for
-                // example "HTPC-MOVIE". That string is then parsed as a GUID on the line that sets
-                // MovieGuid.
+                // example "HTPC-MOVIE". That string is no GUID, so MovieGuid is then made from it.
                 m_dvdID = String.Format("{0}-{1}", System.Environment.MachineName, Path.GetFileName(disc.Name));
             }
 
             // Now see if the disc has a dvdid.xml file
 
             DvdIdXML dvdidxml = AddInCommon.GetDvdContentData(m_dvdidxmlpath);
-            // m_dvdidxmlpath is never assigned in this constructor, so this call always gets a
-            // null path.
+            // The disc's dvdid.xml is at its root.
             if (!(dvdidxml == null))
             {
                 this.Title = dvdidxml.Title;
@@ -186,7 +185,11 @@ namespace SolmeTo
             }
             this.ErrorKey = 0;
             this.ErrorText = "";
-            this.MovieGuid = new Guid(m_dvdID);
+            Guid movieguid;
+            if (!Guid.TryParse(m_dvdID, out movieguid))
+                using (var md5 = System.Security.Cryptography.MD5.Create())
+                    movieguid = new Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(m_dvdID.ToLowerInvariant())));
+            this.MovieGuid = movieguid;
             this.SortOrder = "";
             this.Genre = "";
             this.Director = "";
@@ -289,8 +292,8 @@ namespace SolmeTo
         }
 
         /// <summary>
-        /// This refreshes the metadata from the database by GUID. Genre and IsDvdDrive are written
-        /// only in the no-entry branch, so a database hit leaves the current Genre unchanged.
+        /// This refreshes the metadata from the database by GUID. IsDvdDrive is written only in
+        /// the no-entry branch.
         /// </summary>
         private void changer_UpdateMetadataInChanger(object e)
         {
@@ -303,6 +306,7 @@ namespace SolmeTo
 
                 this.SortOrder = discdata.sortorder;
                 this.Director = discdata.director;
+                this.Genre = discdata.genre;
                 this.Studio = discdata.studio;
                 this.MPAARating = String.Format("images://{0}", discdata.mpaarating);
                 if (discdata.duration != null)
@@ -386,6 +390,15 @@ namespace SolmeTo
             // Get all the updated fields and create a copy of this movie with an updated changer object so the Visual Cache sees the update
 
             DvdMovie movie = new DvdMovie();
+            movie.m_dvdID = this.m_dvdID;
+            movie.m_sourcepath = this.m_sourcepath;
+            movie.m_drive = this.m_drive;
+            movie.m_coverimagepath = this.m_coverimagepath;
+            movie.m_metadatapath = this.m_metadatapath;
+            movie.m_walkpath = this.m_walkpath;
+            movie.m_dvdidxmlpath = this.m_dvdidxmlpath;
+            movie.m_logfilepath = this.m_logfilepath;
+            movie.FolderName = this.FolderName;
             movie.MovieGuid = this.MovieGuid;
             // Title and SortOrder are both built from the padded title, so the copy's sort key
             // follows the title rather than the stored SortOrder.
@@ -402,15 +415,13 @@ namespace SolmeTo
             movie.ZzzLocalBackupStatus = this.ZzzLocalBackupStatus;
             movie.ZzzCopyInProgress = this.ZzzCopyInProgress;
             // ImagePath comes from this object's cover path field, not from its ImagePath
-            // property. A DvdMovie made by the parameterless constructor therefore passes on null.
+            // property.
             movie.ImagePath = m_coverimagepath;
             movie.FileSize = this.FileSize;
             movie.IsDvdDrive = this.IsDvdDrive;
             movie.DiscSize = this.DiscSize;
             movie.Format = this.Format;
-            // DeleteEligibility is copied from the private field, which no constructor shown
-            // assigns, so the copy gets DateTime.MinValue.
-            movie.DeleteEligibility = this.m_deleteelegibility;
+            movie.DeleteEligibility = this.DeleteEligibility;
             movie.VirtualPath = this.VirtualPath;
             movie.ZzzPath = this.ZzzPath;
             movie.Studio = this.Studio;

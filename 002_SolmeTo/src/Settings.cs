@@ -27,9 +27,8 @@ namespace SolmeTo
             _rootKey = "SOFTWARE\\Nine Lives\\Nebula\\MovieLibrary";
             // Falls back to a depth of 3 folder levels when the value is absent.
             _movie_search_depth = HKCU.ReadDWORD(_rootKey, "FolderSearchDepth", 3);
-            // Path.Combine returns its second argument when that argument is rooted. A leading
-            // backslash makes it rooted.
-            _movie_info_cache = HKCU.ReadSZ(_rootKey, "MovieInfoCache", System.IO.Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "\\CoolPlayer"));
+            // Falls back to the CoolPlayer folder in the user's application data.
+            _movie_info_cache = HKCU.ReadSZ(_rootKey, "MovieInfoCache", System.IO.Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CoolPlayer"));
             // These are registry value names, not folder paths. There are exactly three lookup
             // slots.
             _mediaPath = new String[3];

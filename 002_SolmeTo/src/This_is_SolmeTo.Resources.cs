@@ -139,7 +139,7 @@ namespace SolmeTo {
             get {
                 // A missing "Click" entry gives null here, not an exception, so callers must
                 // handle null before reading.
-                object obj = ResourceManager.GetObject("Click", Resources.resourceCulture);
+                object obj = ResourceManager.GetStream("Click", Resources.resourceCulture);
                 return ((System.IO.UnmanagedMemoryStream)(obj));
             }
         }
@@ -180,12 +180,12 @@ namespace SolmeTo {
         }
         
         /// <summary>
-        /// Like Click, this entry is read as a stream, and the cast throws if it is stored as
-        /// another type.
+        /// Like Click, this entry is read as a stream; GetStream throws if it is stored as another
+        /// type.
         /// </summary>
         internal static System.IO.UnmanagedMemoryStream Focus {
             get {
-                object obj = ResourceManager.GetObject("Focus", Resources.resourceCulture);
+                object obj = ResourceManager.GetStream("Focus", Resources.resourceCulture);
                 return ((System.IO.UnmanagedMemoryStream)(obj));
             }
         }
@@ -255,7 +255,7 @@ namespace SolmeTo {
         
         internal static System.IO.UnmanagedMemoryStream LightClick {
             get {
-                object obj = ResourceManager.GetObject("LightClick", Resources.resourceCulture);
+                object obj = ResourceManager.GetStream("LightClick", Resources.resourceCulture);
                 return ((System.IO.UnmanagedMemoryStream)(obj));
             }
         }

@@ -184,10 +184,10 @@ namespace qualeTix
                             Queue.RemoveAt(0);
                         LastJob = CurrentJob;
                         CurrentJob = null;
-                    }
 
-                    // set job error
-                    LastJob.Error = new Error(e.HResult, e.ToString());
+                        // set job error
+                        LastJob.Error = new Error(e.HResult, e.ToString());
+                    }
 
                     // log the error message
                     Log.WriteEntry(10, e);
@@ -263,6 +263,7 @@ namespace qualeTix
                 {
                     string destination = Path.Combine(disc.Destination, file.Destination);
                     Directory.CreateDirectory(Path.GetDirectoryName(destination));
+                    job.CurrentFile = Path.GetFileName(file.Source);
 
                     bool success = NativeMethods.CopyFileEx(
                         file.Source,
@@ -271,8 +272,6 @@ namespace qualeTix
                         IntPtr.Zero,
                         ref cancel,
                         NativeMethods.CopyFileOptions.None);
-
-                    job.CurrentFile = Path.GetFileName(file.Source);
 
                     if (!success)
                     {
@@ -309,6 +308,7 @@ namespace qualeTix
                 // do file copy operation
                 if (!job.Cancelled)
                 {
+                    job.CurrentFile = Path.GetFileName(file.Source);
                     bool success = NativeMethods.CopyFileEx(
                         file.Source,
                         file.Destination,
@@ -316,8 +316,6 @@ namespace qualeTix
                         IntPtr.Zero,
                         ref cancel,
                         NativeMethods.CopyFileOptions.None);
-
-                    job.CurrentFile = Path.GetFileName(file.Source);
 
                     if (!success)
                     {

@@ -54,8 +54,10 @@ namespace qualeTix
         {
             using (RegistryKey hklm = Registry.LocalMachine)
             {
-                RegistryKey key = hklm.OpenSubKey(path);
-                return key != null;
+                using (RegistryKey key = hklm.OpenSubKey(path))
+                {
+                    return key != null;
+                }
             }
         }
 

@@ -88,7 +88,8 @@ namespace qualeTix
 
                     fullpath = fullpath.Remove(0, usrtmppos + 22);
                     usrtmppos = fullpath.IndexOf("\\tmp"); // remove \tmpxxx folder name
-                    fullpath = fullpath.Remove(usrtmppos, 3);
+                    if (usrtmppos >= 0)
+                        fullpath = fullpath.Remove(usrtmppos, 3);
                 }
 
                 // remove more shadows

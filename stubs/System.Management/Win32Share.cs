@@ -91,7 +91,9 @@ namespace System.Management
                     shares.RemoveAt(index);
                     break;
                 case "Create":
-                    if (index >= 0)
+                    m_values[0] = Convert.ToString(args[1]);
+                    m_values[1] = Convert.ToString(args[0]);
+                    if (shares.Any(share => share.m_values[0] == m_values[0]))
                         return 22u; // duplicate share
                     if (!Directory.Exists(m_values[1]))
                         return 24u; // unknown device or directory

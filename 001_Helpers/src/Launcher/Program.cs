@@ -48,8 +48,8 @@ namespace Launcher
                     }
 
                     #region Network
-                    // Every share on the machine is visited, and each one whose name differs from
-                    // the chosen account is deleted and recreated.
+                    // Every share on the machine is visited, and each one whose account differs
+                    // from the chosen account is deleted and recreated.
                     SelectQuery objOQuery = new SelectQuery("Select * from Win32_Share");
                     string networkName = string.Empty;
                     using (ManagementObjectSearcher theSearcher = new ManagementObjectSearcher(objOQuery))
@@ -57,9 +57,11 @@ namespace Launcher
                         foreach (ManagementObject manObject in theSearcher.Get())
                         {
                             networkName = Convert.ToString(manObject["Name"]);
-                            // Only slots 6 and 7 are filled, with the account and its password;
-                            // the rest stay null.
+                            // The share keeps its path and name; slots 6 and 7 take the account and
+                            // its password, the rest stay null.
                             object[] para = new object[11];
+                            para[0] = manObject["Path"];
+                            para[1] = networkName;
                             if (stfDeActivationSettings.Network.UseNetworkService)
                             {
                                 // The built-in service account is given an empty password.
@@ -71,8 +73,8 @@ namespace Launcher
                                 para[6] = stfDeActivationSettings.Network.User;
                                 para[7] = stfDeActivationSettings.Network.Password;
                             }
-                            // The names are compared without regard to case.
-                            if (string.Compare(networkName, Convert.ToString(para[6]), StringComparison.InvariantCultureIgnoreCase) != 0)
+                            // The accounts are compared without regard to case.
+                            if (string.Compare(Convert.ToString(manObject["Access"]), Convert.ToString(para[6]), StringComparison.InvariantCultureIgnoreCase) != 0)
                             {
                                 // to delete
                                 int i = Convert.ToInt32(manObject.InvokeMethod("Delete", null));
@@ -89,9 +91,9 @@ namespace Launcher
                                         {
                                             Thread.Sleep(500);
                                         }
-                                        // j reaches 15 only when every check found robocopy still
-                                        // running, so the update stops here.
-                                        if (j >= 15)
+                                        // j passes 15 only when robocopy was still running after the
+                                        // last wait, so the update stops here.
+                                        if (j > 15)
                                         {
                                             MessageBox.Show("Old share still exists: " + ShareError(i) + " ()", "New Share", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                             return;

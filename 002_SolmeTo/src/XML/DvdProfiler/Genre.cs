@@ -222,10 +222,11 @@ namespace SolmeTo.XML.DvdProfiler
         [System.Xml.Serialization.XmlIgnore]
         public string Director
         {
-            // This takes the first credit whatever its CreditType, so it may not be a director.
+            // This takes the first credit whose CreditType is Director; none gives an empty name.
             get
             {
-                return this.Credits[0].FirstName + " " + this.Credits[0].LastName;
+                Credit director = System.Array.Find(this.Credits, credit => credit.CreditType == "Director");
+                return director == null ? "" : director.FirstName + " " + director.LastName;
             }
         }
     }
