@@ -35,18 +35,20 @@ namespace Tests
             Assert.Equal(1000, matrix.FileSize);
 
             // without a MovieInfoCache value the content database is kept in the user's application data
-            const string key = @"HKEY_CURRENT_USER\SOFTWARE\Nine Lives\Nebula\MovieLibrary";
-            object cache = Registry.GetValue(key, "MovieInfoCache", null);
-            Registry.CurrentUser.OpenSubKey(Settings.RootKey, true).DeleteValue("MovieInfoCache");
-            try
+            using (RegistryKey settings = Registry.CurrentUser.OpenSubKey(Settings.RootKey, true))
             {
-                typeof(Settings).TypeInitializer.Invoke(null, null);
-                Assert.Equal(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CoolPlayer"), Settings.MovieInfoCache);
-            }
-            finally
-            {
-                Registry.SetValue(key, "MovieInfoCache", cache);
-                typeof(Settings).TypeInitializer.Invoke(null, null);
+                object cache = settings.GetValue("MovieInfoCache");
+                settings.DeleteValue("MovieInfoCache");
+                try
+                {
+                    typeof(Settings).TypeInitializer.Invoke(null, null);
+                    Assert.Equal(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CoolPlayer"), Settings.MovieInfoCache);
+                }
+                finally
+                {
+                    settings.SetValue("MovieInfoCache", cache);
+                    typeof(Settings).TypeInitializer.Invoke(null, null);
+                }
             }
 
             page = m_library.Launch(new ByDateAdded());
