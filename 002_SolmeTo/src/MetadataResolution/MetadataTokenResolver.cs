@@ -1,5 +1,5 @@
 using System;
-using GfJLAdKUAjhHJeLD76;
+using Obfuscation;
 using System.Security;
 using System.Runtime.CompilerServices;
 
@@ -14,14 +14,14 @@ namespace MetadataResolution
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MetadataTokenResolver()
         {
-            a.h.SLV0fFIsptsZtjvFft17();
+            ObfuscatorInitializer.Initialize();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static MetadataTokenResolver()
         {
-            mE14AHch30ZhAjVKJS.nHBsu0lme();
-            a.h.SLV0fFIsptsZtjvFft17();
+            ObfuscatorHelpers.Initialize();
+            ObfuscatorInitializer.Initialize();
             // Only the first module is used, so every token passed in must come from that module's
             // metadata tables.
             MetadataTokenResolver.moduleHandle = typeof(MetadataTokenResolver).Assembly.GetModules()[0].ModuleHandle;

@@ -1,4 +1,3 @@
-using GfJLAdKUAjhHJeLD76;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -23,11 +22,11 @@ namespace Obfuscation
         }
 
         /// <summary>
-        /// Runs mE14AHch30ZhAjVKJS.nHBsu0lme once, before any member of this type is first used.
+        /// Runs ObfuscatorHelpers.Initialize once, before any member of this type is first used.
         /// </summary>
         static ObfuscationOptionsAttribute()
         {
-            mE14AHch30ZhAjVKJS.nHBsu0lme();
+            ObfuscatorHelpers.Initialize();
         }
 
         /// <summary>

@@ -1,28 +1,25 @@
 using System.Runtime.CompilerServices;
 
-namespace GfJLAdKUAjhHJeLD76
+namespace Obfuscation
 {
-    internal partial class mE14AHch30ZhAjVKJS
+    internal partial class ObfuscatorHelpers
     {
         /// <summary>
         /// The obfuscator's initialisation call: nothing to initialise.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void nHBsu0lme()
+        internal static void Initialize()
         {
         }
     }
-}
 
-namespace a
-{
-    internal static class h
+    internal static class ObfuscatorInitializer
     {
         /// <summary>
         /// The obfuscator's initialisation call: nothing to initialise.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SLV0fFIsptsZtjvFft17()
+        internal static void Initialize()
         {
         }
     }

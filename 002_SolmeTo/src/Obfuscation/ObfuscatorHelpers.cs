@@ -5,9 +5,9 @@ using System.Management;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
-namespace GfJLAdKUAjhHJeLD76
+namespace Obfuscation
 {
-    internal partial class mE14AHch30ZhAjVKJS
+    internal partial class ObfuscatorHelpers
     {
         /// <summary>
         /// NoInlining keeps each wrapper a separate call frame. The casts throw
