@@ -1,20 +1,22 @@
+using Microsoft.MediaCenter.Hosting;
+using Microsoft.MediaCenter.UI;
+using Microsoft.MediaCenter;
+using System.Runtime.CompilerServices;
+using SolmeTo.MovieMetadata;
+using System.Management;
+
 namespace SolmeTo
 {
     /// <summary>
-    /// List of available movie types.
+    /// UNKNOWN is last, so its numeric value changes if a format is added before it.
     /// </summary>
-    public enum MovieMetadataSource : int
+    internal enum MovieType
     {
-    /// <summary> TheMovieDB.org </summary>
-    Tmdb = 0,
-    /// <summary> BranonorMovieLoader</summary>
-    Nml= 1,
-    /// <summary> XBMC</summary>
-    Xbmc = 2,
-    /// <summary> MyMovies.dk</summary>
-    MyMovies = 3,
-    /// <summary> Local</summary>
-    Local = 4
-    };
+        DVD,
+        BD,
+        HDDVD,
+        WMV,
+        RECORDEDTV,
+        UNKNOWN
+    }
 }
-// End of all SolmeTo
