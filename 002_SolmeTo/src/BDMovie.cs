@@ -80,10 +80,10 @@ namespace SolmeTo
                 MetadataFetchCompleted(FolderName, metadata, metadatafolder);
         }
 
-        void MetadataFetchCompleted(String foldername, METADATA m, String x)
+        void MetadataFetchCompleted(String foldername, METADATA metadata, String metadatafolder)
         {
-            AddInCommon.ApplyMetadata(this, m, true);
-            ExtendedMetadataFetchCompleted(m);
+            AddInCommon.ApplyMetadata(this, metadata, true);
+            ExtendedMetadataFetchCompleted(metadata);
         }
 
         void ExtendedMetadataFetchCompleted(Object state)

@@ -67,8 +67,8 @@ namespace SolmeTo
             // The file name is "<user>_<app>.log", for example "Bob_SolmeTo.log", so each user of
             // the machine has a separate log.
             string logfilename = String.Format("{0}_{1}", System.Environment.UserName, String.Format("{0}.log", s_appname));
-            string logfile1 = String.Format((System.IO.Path.Combine("{0}", "{1}")), g_logpath, logfilename);
-            string logdir = Path.GetDirectoryName(logfile1);
+            string logfile = String.Format((System.IO.Path.Combine("{0}", "{1}")), g_logpath, logfilename);
+            string logdir = Path.GetDirectoryName(logfile);
             if (Directory.Exists(logdir) == false)
             {
                 Directory.CreateDirectory(logdir);
@@ -76,7 +76,7 @@ namespace SolmeTo
 
             // File.Delete does not throw when the file does not exist, so Clear can be called
             // before the first write.
-            File.Delete(logfile1);
+            File.Delete(logfile);
         }
 
 
@@ -110,8 +110,8 @@ namespace SolmeTo
             // timestamp would count as placeholders; the date pattern contains none.
             string content = String.Format(timestamp + format, args);
             string logfilename = String.Format("{0}_{1}", user, String.Format("{0}.log", ApplicationName));
-            string logfile1 = String.Format((System.IO.Path.Combine("{0}", "{1}")), g_logpath, logfilename);
-            string logdir = Path.GetDirectoryName(logfile1);
+            string logfile = String.Format((System.IO.Path.Combine("{0}", "{1}")), g_logpath, logfilename);
+            string logdir = Path.GetDirectoryName(logfile);
             if (Directory.Exists(logdir) == false)
             {
                 Directory.CreateDirectory(logdir);
@@ -120,7 +120,7 @@ namespace SolmeTo
             // The file is opened in append mode and closed after each entry, so the file is never
             // left open between entries; writers take turns.
             lock (s_lock)
-                File.AppendAllText(logfile1, content + Environment.NewLine);
+                File.AppendAllText(logfile, content + Environment.NewLine);
         }
 
 
@@ -137,15 +137,15 @@ namespace SolmeTo
             string timestamp = String.Format("{0:yyyy/MM/dd hh:mm:ss}: ", DateTime.Now);
             string content = String.Format(timestamp + format, args);
             string logfilename = String.Format("{0}_{1}", user, String.Format("{0}.log", sublog));
-            string logfile1 = String.Format((System.IO.Path.Combine("{0}", "{1}")), g_logpath, logfilename);
-            string logdir = Path.GetDirectoryName(logfile1);
+            string logfile = String.Format((System.IO.Path.Combine("{0}", "{1}")), g_logpath, logfilename);
+            string logdir = Path.GetDirectoryName(logfile);
             if (Directory.Exists(logdir) == false)
             {
                 Directory.CreateDirectory(logdir);
             }
 
             lock (s_lock)
-                File.AppendAllText(logfile1, content + Environment.NewLine);
+                File.AppendAllText(logfile, content + Environment.NewLine);
         }
 
 
@@ -161,28 +161,28 @@ namespace SolmeTo
             string user = System.Environment.UserName;
             string message = e.Message;
             string timestamp = String.Format("{0:yyyy/MM/dd hh:mm:ss}: {1}", DateTime.Now, message);
-            string st2 = "BRANONOR ADD-IN EXCEPTION";
-            string st1 = "NULL";
+            string innerstacktrace = "BRANONOR ADD-IN EXCEPTION";
+            string stacktrace = "NULL";
             if (e.StackTrace != null)
-                st1 = e.StackTrace;
+                stacktrace = e.StackTrace;
 
             if (e.InnerException != null)
             {
                 if (e.InnerException.StackTrace != null)
-                    st2 = e.InnerException.StackTrace;
+                    innerstacktrace = e.InnerException.StackTrace;
             }
 
-            string content = String.Format("{0} : {1} Exception: {2}\n\nMessage: {3}\n\nStack Trace: {4}\n\nStack Trace: {5}", timestamp, ApplicationName, user, message, st1, st2);
+            string content = String.Format("{0} : {1} Exception: {2}\n\nMessage: {3}\n\nStack Trace: {4}\n\nStack Trace: {5}", timestamp, ApplicationName, user, message, stacktrace, innerstacktrace);
             string logfilename = String.Format("{0}_{1}", user, String.Format("{0}.log", ApplicationName));
-            string logfile1 = String.Format((System.IO.Path.Combine("{0}", "{1}")), g_logpath, logfilename);
-            string logdir = Path.GetDirectoryName(logfile1);
+            string logfile = String.Format((System.IO.Path.Combine("{0}", "{1}")), g_logpath, logfilename);
+            string logdir = Path.GetDirectoryName(logfile);
             if (Directory.Exists(logdir) == false)
             {
                 Directory.CreateDirectory(logdir);
             }
 
             lock (s_lock)
-                File.AppendAllText(logfile1, content + Environment.NewLine);
+                File.AppendAllText(logfile, content + Environment.NewLine);
 
             // The UTC time is stored in the exception's Data for code that catches it later.
             e.Data["ExecutionTime"] = DateTime.UtcNow;

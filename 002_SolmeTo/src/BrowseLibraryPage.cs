@@ -68,7 +68,7 @@ namespace SolmeTo
 		Microsoft.MediaCenter.Hosting.ApplicationContext _app_context = null;
 
 		// Hardware notifier
-		DeviceNotifier _dn;
+		DeviceNotifier _device_notifier;
 
 		// Movie folders from the settings, each once
 		List<String> _unique_paths = new List<String>();
@@ -101,9 +101,9 @@ namespace SolmeTo
 			_refresh_movie_list_timer = new System.Threading.Timer(RefreshMovieListTimerCallback);
 			Movie.GlobalChangedResort += delegate { _refresh_movie_list_timer.Change(ResortDelay, Timeout.Infinite); };
 			Movie.GlobalChanged += HandleMovieChanged;
-			_dn = new DeviceNotifier();
-			_dn.MediaArrived += delegate(object o, String drive, DriveType type) { HandleMediaArrived(drive); };
-			_dn.MediaRemoved += delegate(object o, String drive, DriveType type) { HandleMediaRemoved(drive); };
+			_device_notifier = new DeviceNotifier();
+			_device_notifier.MediaArrived += delegate(object o, String drive, DriveType type) { HandleMediaArrived(drive); };
+			_device_notifier.MediaRemoved += delegate(object o, String drive, DriveType type) { HandleMediaRemoved(drive); };
 
 			BuildPivots(pivot);
 			RefreshUniquePaths(null);

@@ -12,8 +12,8 @@ namespace SolmeTo
     /// </summary>
     class DeviceNotifier : NativeWindow
     {
-        public delegate void MediaArrivedEventHandler(object o, string f, DriveType t);
-        public delegate void MediaRemovedEventHandler(object o, string f, DriveType t);
+        public delegate void MediaArrivedEventHandler(object sender, string drive, DriveType type);
+        public delegate void MediaRemovedEventHandler(object sender, string drive, DriveType type);
 
         /// <summary>
         /// Handlers receive the drive string and its DriveType.

@@ -39,10 +39,10 @@ namespace SolmeTo
             RegistryKey key = Registry.LocalMachine.OpenSubKey(path);
             if (key != null)
             {
-                object obj1 = key.GetValue(name, defaultvalue);
+                object value = key.GetValue(name, defaultvalue);
                 key.Close();
-                if ((obj1 != System.DBNull.Value))
-                    result = (string)obj1;
+                if ((value != System.DBNull.Value))
+                    result = (string)value;
             }
             return result;
         }
@@ -57,10 +57,10 @@ namespace SolmeTo
             RegistryKey key = Registry.LocalMachine.OpenSubKey(path);
             if (key != null)
             {
-                object obj1 = key.GetValue(name, defaultvalue);
+                object value = key.GetValue(name, defaultvalue);
                 key.Close();
-                if ((obj1 != System.DBNull.Value))
-                    result = (string[])obj1;
+                if ((value != System.DBNull.Value))
+                    result = (string[])value;
             }
             return result;
         }
@@ -75,10 +75,10 @@ namespace SolmeTo
             RegistryKey key = Registry.CurrentUser.OpenSubKey(path);
             if (key != null)
             {
-                object obj1 = key.GetValue(name, defaultvalue);
+                object value = key.GetValue(name, defaultvalue);
                 key.Close();
-                if ((obj1 != System.DBNull.Value))
-                    result = (string)obj1;
+                if ((value != System.DBNull.Value))
+                    result = (string)value;
             }
             return result;
         }
@@ -90,10 +90,10 @@ namespace SolmeTo
             RegistryKey key = Registry.CurrentUser.OpenSubKey(path);
             if (key != null)
             {
-                object obj1 = key.GetValue(name, defaultvalue);
+                object value = key.GetValue(name, defaultvalue);
                 key.Close();
-                if ((obj1 != System.DBNull.Value))
-                    result = (string[])obj1;
+                if ((value != System.DBNull.Value))
+                    result = (string[])value;
             }
             return result;
         }
@@ -109,10 +109,10 @@ namespace SolmeTo
             RegistryKey key = Registry.CurrentUser.OpenSubKey(path);
             if (key != null)
             {
-                object obj1 = key.GetValue(name, defaultvalue);
+                object value = key.GetValue(name, defaultvalue);
                 key.Close();
-                if ((obj1 != System.DBNull.Value))
-                    result = (int)obj1;
+                if ((value != System.DBNull.Value))
+                    result = (int)value;
             }
             return result;
         }

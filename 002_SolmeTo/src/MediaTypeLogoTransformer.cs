@@ -10,29 +10,29 @@ namespace SolmeTo
     [MarkupVisible]
     class MediaTypeLogoTransformer : ITransformer
     {
-        static Image hd;
+        static Image recording;
         static Image bd;
         static Image hddvd;
         static Image dvd;
         static Image wmv;
-        static Image start;
+        static Image logo;
 
         [MarkupVisible]
         internal MediaTypeLogoTransformer()
         {
             if (dvd == null)
             {
-                hd = new Image("resx://SolmeTo/SolmeTo.Resources/Recording");
+                recording = new Image("resx://SolmeTo/SolmeTo.Resources/Recording");
                 bd = new Image("resx://SolmeTo/SolmeTo.Resources/BD");
                 hddvd = new Image("resx://SolmeTo/SolmeTo.Resources/HDDVD");
                 wmv = new Image("resx://SolmeTo/SolmeTo.Resources/WMV");
-                start = new Image("resx://SolmeTo/SolmeTo.Resources/Branonor_Logo");
+                logo = new Image("resx://SolmeTo/SolmeTo.Resources/Branonor_Logo");
                 dvd = new Image("resx://SolmeTo/SolmeTo.Resources/DVD");
             }
         }
 
         /// <summary>
-        /// The logo of a MovieType; recorded TV has the recording logo, an unknown kind the start logo.
+        /// The logo of a MovieType; recorded TV has the recording logo, an unknown kind the Branonor logo.
         /// </summary>
         public object Transform(object value)
         {
@@ -42,8 +42,8 @@ namespace SolmeTo
                 case MovieType.BD: return bd;
                 case MovieType.HDDVD: return hddvd;
                 case MovieType.WMV: return wmv;
-                case MovieType.RECORDEDTV: return hd;
-                default: return start;
+                case MovieType.RECORDEDTV: return recording;
+                default: return logo;
             }
         }
  

@@ -95,10 +95,10 @@ namespace SolmeTo
         /// <summary>
         /// Studios match by name, case and surrounding spaces ignored; no studio matches none.
         /// </summary>
-        Boolean MatchStudio(String non_decor, String match)
+        Boolean MatchStudio(String studio, String other)
         {
-            return (!String.IsNullOrEmpty(non_decor) && non_decor.Trim().Length > 0
-                && String.Equals(non_decor.Trim(), (match ?? "").Trim(), StringComparison.OrdinalIgnoreCase));
+            return (!String.IsNullOrEmpty(studio) && studio.Trim().Length > 0
+                && String.Equals(studio.Trim(), (other ?? "").Trim(), StringComparison.OrdinalIgnoreCase));
         }
 
         void HandleBackCommand(object sender, EventArgs args)

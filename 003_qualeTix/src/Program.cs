@@ -3,14 +3,14 @@ using System.ServiceProcess;
 
 namespace qualeTix
 {
-    /// <program>
+    /// <summary>
     /// End users program class.
-    /// </program>
+    /// </summary>
     internal static class Program
     {
-        /// <program>
+        /// <summary>
         /// The main entry point for the application.
-        /// </program>
+        /// </summary>
         private static void Main()
         {
             ServiceBase[] ServicesToRun;

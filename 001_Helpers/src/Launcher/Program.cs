@@ -29,20 +29,20 @@ namespace Launcher
                     }
 
                     // Deserialization errors are caught below and reported as an aborted update.
-                    LibraryConfig.ConfigSettings stfDeActivationSettings = LibraryConfig.ConfigSettings.Deserialize(args[0]);
+                    LibraryConfig.ConfigSettings settings = LibraryConfig.ConfigSettings.Deserialize(args[0]);
 
                     // Boolean options are stored as 1 or 0.
-                    GeneralHelper.ApplyLimit("BroomShowStart", "", stfDeActivationSettings.Settings.ShowStart ? 1 : 0);
-                    GeneralHelper.ApplyLimit("BroomShowCopyToFolder", "", stfDeActivationSettings.Settings.ShowCopyToFolder ? 1 : 0);
+                    GeneralHelper.WriteDWORD("BroomShowStart", "", settings.Settings.ShowStart ? 1 : 0);
+                    GeneralHelper.WriteDWORD("BroomShowCopyToFolder", "", settings.Settings.ShowCopyToFolder ? 1 : 0);
                     // When disc management is off, the current loader root is written back
                     // unchanged.
-                    TextHelper.ContainsToken("NiveusMovieLoaderRoot", "", stfDeActivationSettings.Settings.ShowManageDiscs ? "Video" : BranonorMovieLoader.Config.Root);
-                    BranonorMovieLoader.Config.RipDrive = stfDeActivationSettings.Settings.CopyDrive;
+                    TextHelper.WriteSZ("NiveusMovieLoaderRoot", "", settings.Settings.ShowManageDiscs ? "Video" : BranonorMovieLoader.Config.Root);
+                    BranonorMovieLoader.Config.RipDrive = settings.Settings.CopyDrive;
 
-                    string[] sa = stfDeActivationSettings.Folders;
+                    string[] folders = settings.Folders;
                     // A failed save of the folder filters is reported, but the share update still
                     // runs.
-                    if (!TextHelper.ContainsAnyToken("BroomFilesFilter", "", sa))
+                    if (!TextHelper.WriteMultiSZ("BroomFilesFilter", "", folders))
                     {
                         MessageBox.Show("Copy/Move Select folder teams not saved!", "Save copy/move parameters", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
@@ -50,9 +50,9 @@ namespace Launcher
                     #region Network
                     // Every share on the machine is visited, and each one whose account differs
                     // from the chosen account is deleted and recreated.
-                    SelectQuery objOQuery = new SelectQuery("Select * from Win32_Share");
+                    SelectQuery query = new SelectQuery("Select * from Win32_Share");
                     string networkName = string.Empty;
-                    using (ManagementObjectSearcher theSearcher = new ManagementObjectSearcher(objOQuery))
+                    using (ManagementObjectSearcher theSearcher = new ManagementObjectSearcher(query))
                     {
                         foreach (ManagementObject manObject in theSearcher.Get())
                         {
@@ -62,7 +62,7 @@ namespace Launcher
                             object[] para = new object[11];
                             para[0] = manObject["Path"];
                             para[1] = networkName;
-                            if (stfDeActivationSettings.Network.UseNetworkService)
+                            if (settings.Network.UseNetworkService)
                             {
                                 // The built-in service account is given an empty password.
                                 para[6] = "NT Authority\\NetworkService";
@@ -70,8 +70,8 @@ namespace Launcher
                             }
                             else
                             {
-                                para[6] = stfDeActivationSettings.Network.User;
-                                para[7] = stfDeActivationSettings.Network.Password;
+                                para[6] = settings.Network.User;
+                                para[7] = settings.Network.Password;
                             }
                             // The accounts are compared without regard to case.
                             if (string.Compare(Convert.ToString(manObject["Access"]), Convert.ToString(para[6]), StringComparison.InvariantCultureIgnoreCase) != 0)
@@ -110,9 +110,9 @@ namespace Launcher
 
                                         // The built-in service account is not granted the network
                                         // logon right.
-                                        if (!stfDeActivationSettings.Network.UseNetworkService)
+                                        if (!settings.Network.UseNetworkService)
                                         {
-                                            UserRights.SetRight(stfDeActivationSettings.Network.User, "SeNetworkLogonRight");
+                                            UserRights.SetRight(settings.Network.User, "SeNetworkLogonRight");
                                         }
 
                                         // Both success and failure here come from the return code,

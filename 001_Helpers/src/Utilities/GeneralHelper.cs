@@ -10,7 +10,7 @@ namespace Utilities.Conversion
         /// </summary>
         /// <param name="name">Value name.</param>
         /// <param name="subkey">Subkey of the settings key ("" for the key itself).</param>
-        internal static void ApplyLimit(string name, string subkey, int value)
+        internal static void WriteDWORD(string name, string subkey, int value)
         {
             HKLM.WriteDWORD(Config.SubKey(subkey), name, value);
         }

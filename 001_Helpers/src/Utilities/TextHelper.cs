@@ -11,7 +11,7 @@ namespace Utilities.Text
         /// </summary>
         /// <param name="name">Value name.</param>
         /// <param name="subkey">Subkey of the settings key ("" for the key itself).</param>
-        internal static void ContainsToken(string name, string subkey, string value)
+        internal static void WriteSZ(string name, string subkey, string value)
         {
             HKLM.WriteSZ(Config.SubKey(subkey), name, value);
         }
@@ -20,7 +20,7 @@ namespace Utilities.Text
         /// Write a multi-string setting.
         /// </summary>
         /// <returns>True when the value was written.</returns>
-        internal static bool ContainsAnyToken(string name, string subkey, string[] values)
+        internal static bool WriteMultiSZ(string name, string subkey, string[] values)
         {
             try
             {
