@@ -46,7 +46,6 @@ namespace SolmeTo
             catch (Exception)
             {
             }
-            return;
         }
 
         /// <summary>

@@ -66,8 +66,8 @@ namespace SolmeTo
 
             // The file name is "<user>_<app>.log", for example "Bob_SolmeTo.log", so each user of
             // the machine has a separate log.
-            string logfilename = String.Format("{0}_{1}", System.Environment.UserName, String.Format("{0}.log", s_appname));
-            string logfile = String.Format((System.IO.Path.Combine("{0}", "{1}")), g_logpath, logfilename);
+            string logfilename = String.Format("{0}_{1}.log", System.Environment.UserName, s_appname);
+            string logfile = Path.Combine(g_logpath, logfilename);
             string logdir = Path.GetDirectoryName(logfile);
             if (Directory.Exists(logdir) == false)
             {
@@ -91,7 +91,7 @@ namespace SolmeTo
             }
             else
             {
-                string path = String.Format((System.IO.Path.Combine("{0}", "{1}")), key, ApplicationName);
+                string path = Path.Combine(key, ApplicationName);
                 // Per-application logging is set by a LogLevel DWORD under the HKCU plug-ins key;
                 // it is 0 when the key or value is missing.
                 s_loglevel = HKCU.ReadDWORD(path, "LogLevel", 0);
@@ -109,8 +109,8 @@ namespace SolmeTo
             // The timestamp is joined to the format string before formatting, so braces in the
             // timestamp would count as placeholders; the date pattern contains none.
             string content = String.Format(timestamp + format, args);
-            string logfilename = String.Format("{0}_{1}", user, String.Format("{0}.log", ApplicationName));
-            string logfile = String.Format((System.IO.Path.Combine("{0}", "{1}")), g_logpath, logfilename);
+            string logfilename = String.Format("{0}_{1}.log", user, ApplicationName);
+            string logfile = Path.Combine(g_logpath, logfilename);
             string logdir = Path.GetDirectoryName(logfile);
             if (Directory.Exists(logdir) == false)
             {
@@ -136,8 +136,8 @@ namespace SolmeTo
             string user = System.Environment.UserName;
             string timestamp = String.Format("{0:yyyy/MM/dd hh:mm:ss}: ", DateTime.Now);
             string content = String.Format(timestamp + format, args);
-            string logfilename = String.Format("{0}_{1}", user, String.Format("{0}.log", sublog));
-            string logfile = String.Format((System.IO.Path.Combine("{0}", "{1}")), g_logpath, logfilename);
+            string logfilename = String.Format("{0}_{1}.log", user, sublog);
+            string logfile = Path.Combine(g_logpath, logfilename);
             string logdir = Path.GetDirectoryName(logfile);
             if (Directory.Exists(logdir) == false)
             {
@@ -173,8 +173,8 @@ namespace SolmeTo
             }
 
             string content = String.Format("{0} : {1} Exception: {2}\n\nMessage: {3}\n\nStack Trace: {4}\n\nStack Trace: {5}", timestamp, ApplicationName, user, message, stacktrace, innerstacktrace);
-            string logfilename = String.Format("{0}_{1}", user, String.Format("{0}.log", ApplicationName));
-            string logfile = String.Format((System.IO.Path.Combine("{0}", "{1}")), g_logpath, logfilename);
+            string logfilename = String.Format("{0}_{1}.log", user, ApplicationName);
+            string logfile = Path.Combine(g_logpath, logfilename);
             string logdir = Path.GetDirectoryName(logfile);
             if (Directory.Exists(logdir) == false)
             {

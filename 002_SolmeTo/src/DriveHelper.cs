@@ -41,7 +41,7 @@ namespace SolmeTo
             {
                 object value = key.GetValue(name, defaultvalue);
                 key.Close();
-                if ((value != System.DBNull.Value))
+                if (value != System.DBNull.Value)
                     result = (string)value;
             }
             return result;
@@ -59,7 +59,7 @@ namespace SolmeTo
             {
                 object value = key.GetValue(name, defaultvalue);
                 key.Close();
-                if ((value != System.DBNull.Value))
+                if (value != System.DBNull.Value)
                     result = (string[])value;
             }
             return result;
@@ -77,7 +77,7 @@ namespace SolmeTo
             {
                 object value = key.GetValue(name, defaultvalue);
                 key.Close();
-                if ((value != System.DBNull.Value))
+                if (value != System.DBNull.Value)
                     result = (string)value;
             }
             return result;
@@ -92,7 +92,7 @@ namespace SolmeTo
             {
                 object value = key.GetValue(name, defaultvalue);
                 key.Close();
-                if ((value != System.DBNull.Value))
+                if (value != System.DBNull.Value)
                     result = (string[])value;
             }
             return result;
@@ -111,7 +111,7 @@ namespace SolmeTo
             {
                 object value = key.GetValue(name, defaultvalue);
                 key.Close();
-                if ((value != System.DBNull.Value))
+                if (value != System.DBNull.Value)
                     result = (int)value;
             }
             return result;

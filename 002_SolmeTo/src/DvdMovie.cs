@@ -55,7 +55,7 @@ namespace SolmeTo
             DvdIdXML dvdidxml = AddInCommon.GetDvdContentData(m_dvdidxmlpath);
             // A missing or unreadable dvdid.xml gives null here, and the title then falls back to
             // the GUID text so the entry still has something to show and sort on.
-            if (!(dvdidxml == null))
+            if (dvdidxml != null)
             {
                 this.Title = dvdidxml.Title;
             }
@@ -65,7 +65,7 @@ namespace SolmeTo
                 Guid movieguid = new Guid(m_dvdID);
                 // The GUID is parsed again and reformatted, so the title is its canonical
                 // lower-case hyphenated form even if the folder name used other casing or braces.
-                this.Title = String.Format("{0}", movieguid.ToString());
+                this.Title = movieguid.ToString();
             }
 
             // Now read the contentdata.db - To get the MPAA rating etc.  Only 1 row will match guid
@@ -164,7 +164,7 @@ namespace SolmeTo
 
             DvdIdXML dvdidxml = AddInCommon.GetDvdContentData(m_dvdidxmlpath);
             // The disc's dvdid.xml is at its root.
-            if (!(dvdidxml == null))
+            if (dvdidxml != null)
             {
                 this.Title = dvdidxml.Title;
             }
@@ -286,7 +286,7 @@ namespace SolmeTo
             }
             else
             {
-                this.Title = String.Format("{0}", m_dvdID);
+                this.Title = m_dvdID;
             }
             MovieNotifyGlobalChanged(this);
         }
@@ -333,7 +333,7 @@ namespace SolmeTo
                 this.SortOrder = this.Title;
                 this.Genre = "";
                 this.MPAARating = "images://Rating_NR";
-                this.Duration = (double)0;
+                this.Duration = 0;
                 this.MovieId = 0;
                 this.IsDvdDrive = true;
                 this.Format = "DVD";
@@ -607,7 +607,7 @@ namespace SolmeTo
         {
             // Get the new dvaid.xml file - This will trigger an update in the changer
             DvdIdXML dvdidxml = AddInCommon.GetDvdContentData(m_dvdidxmlpath);
-            if (!(dvdidxml == null))
+            if (dvdidxml != null)
             {
 
                 // The comparison uses the raw XML title while the stored values are padded, so a

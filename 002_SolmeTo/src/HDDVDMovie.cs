@@ -47,7 +47,6 @@ namespace SolmeTo
             catch (Exception)
             {
             }
-            return;
         }
 
         /// <summary>

@@ -25,13 +25,12 @@ namespace SolmeTo
 
         public int Compare(Object x, Object y)
         {
-            string s = StringUtilities.StripPrefixes((string)((Movie)x).Title);
-            string t = StringUtilities.StripPrefixes((string)((Movie)y).Title);
+            string s = StringUtilities.StripPrefixes(((Movie)x).Title);
+            string t = StringUtilities.StripPrefixes(((Movie)y).Title);
 
             // StrCmpLogicalW compares the titles the way Windows Explorer orders file names.
             // Lower-casing both first keeps the order independent of case.
-            int result = StrCmpLogicalW(s.ToLower(),t.ToLower());
-            return result;
+            return StrCmpLogicalW(s.ToLower(),t.ToLower());
         }
 
     }

@@ -25,12 +25,11 @@ namespace SolmeTo
         {
             // int.Parse throws on a year that is not a number, such as "1999?", which stops the
             // whole sort.
-            int year1 = String.IsNullOrEmpty(((Movie)x).Year) ? 0 : (int.Parse((string)((Movie)x).Year));
-            int year2 = String.IsNullOrEmpty(((Movie)y).Year) ? 0 : (int.Parse((string)((Movie)y).Year));
+            int year1 = String.IsNullOrEmpty(((Movie)x).Year) ? 0 : int.Parse(((Movie)x).Year);
+            int year2 = String.IsNullOrEmpty(((Movie)y).Year) ? 0 : int.Parse(((Movie)y).Year);
             // Math.Sign turns the difference into -1, 0 or 1. The year difference is small, so the
             // subtraction cannot overflow.
-            int result = Math.Sign(year2 - year1);
-            return result;
+            return Math.Sign(year2 - year1);
         }
     }
 }

@@ -54,7 +54,7 @@ namespace SolmeTo
             // The guide ID is kept in MdbLink because PlayMovie uses it to search recorded
             // content.
             this.MdbLink = item.GuideId;
-            this.FileSize = (long)0;
+            this.FileSize = 0;
             this.FileSourceIndicator = "";
             this.MovieId = 0;
             this.IsDvdDrive = false;

@@ -253,7 +253,6 @@ namespace qualeTix
 
         private void DoFileCopy(Job job, DiscCopyEntry disc, FileCopyEntry file, NativeMethods.CopyProgressRoutine callback)
         {
-            object data = null;
             bool cancel = false;
 
             try
@@ -300,7 +299,6 @@ namespace qualeTix
 
         private void DoFileCopy(Job job, FileCopyEntry file, NativeMethods.CopyProgressRoutine callback)
         {
-            object data = null;
             bool cancel = false;
 
             try

@@ -26,8 +26,8 @@ namespace qualeTix
         {
             // first channel in properties
             var props = new Hashtable();
-            props["portName"] = Environment.MachineName.ToString() + "qualeTix";
-            props["authorizedGroup"] = Environment.MachineName.ToString() + "\\Users";
+            props["portName"] = Environment.MachineName + "qualeTix";
+            props["authorizedGroup"] = Environment.MachineName + "\\Users";
 
             // serialization sink provider
             var provider = new System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider();
