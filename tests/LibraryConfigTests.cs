@@ -79,7 +79,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L1_WindowSavesASettingsFileThatL2Applies()
+        public void WindowSavesASettingsFileThatTheBatchUpdateApplies()
         {
             string path = Path.Combine(m_dir, "saved.xml");
             Run(new string[0], window =>
@@ -104,7 +104,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_AppliesSettingsSharesAndRight()
+        public void AppliesSettingsSharesAndRight()
         {
             Shares("Movies");
             string kept = "Kept\t" + m_dir + "\talice\told";
@@ -125,7 +125,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_NetworkServiceGetsNoRight_AndWithoutDiscManagementTheRootIsKept()
+        public void NetworkServiceGetsNoRight_AndWithoutDiscManagementTheRootIsKept()
         {
             Shares("Movies");
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + Key, "NiveusMovieLoaderRoot", @"D:\Library");
@@ -137,7 +137,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_ShareThatCannotBeCreatedStopsTheRunWithItsCause()
+        public void ShareThatCannotBeCreatedStopsTheRunWithItsCause()
         {
             File.WriteAllLines("wmi-shares.txt", new[] { "Gone\t" + Path.Combine(m_dir, "no such folder") + "\t\t", "Movies\t" + m_dir + "\t\t" });
             Assert.Equal(new[] { "Failed to create new share: Unknown device or directory ()" }, Run(new[] { Settings() }));
@@ -145,13 +145,13 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_FolderFiltersThatCannotBeSavedAreReportedAndTheUpdateGoesOn()
+        public void FolderFiltersThatCannotBeSavedAreReportedAndTheUpdateGoesOn()
         {
             Assert.Equal(new[] { "Copy/Move Select folder teams not saved!", "Configuration updated successfully." }, Run(new[] { Settings(folders: "") }));
         }
 
         [Fact]
-        public void L3_TwoArgumentsShowTheUsage()
+        public void TwoArgumentsShowTheUsage()
         {
             var messages = Run(new[] { "a.xml", "b.xml" });
             Assert.Single(messages);
@@ -159,7 +159,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L4_UnreadableSettingsFileAbortsTheUpdate()
+        public void UnreadableSettingsFileAbortsTheUpdate()
         {
             File.WriteAllText(Path.Combine(m_dir, "bad.xml"), "<ConfigSettings><Settings>");
             Assert.EndsWith("Configuration update aborted.", Run(new[] { Path.Combine(m_dir, "bad.xml") }).Single());

@@ -15,10 +15,10 @@ namespace Tests
 
         public QualeTixService() { OnStart(null); }
         protected override void Dispose(bool disposing) { if (disposing) OnStop(); base.Dispose(disposing); }
-        public void Stop2() { OnStop(); }
-        public void Start2() { OnStart(null); }
-        public void Pause2() { OnPause(); }
-        public void Continue2() { OnContinue(); }
+        public void StopService() { OnStop(); }
+        public void StartService() { OnStart(null); }
+        public void PauseService() { OnPause(); }
+        public void ContinueService() { OnContinue(); }
     }
 
     public class QualeTixTests : IClassFixture<QualeTixService>
@@ -54,13 +54,12 @@ namespace Tests
         }
 
         [Fact]
-        public void Q1_ServiceIsPublished_PauseHoldsTheQueue_StopEndsTheThread()
+        public void ServiceIsPublished_PauseHoldsTheQueue_StopEndsTheThread()
         {
-            var service = m_service;
             var dispatcher = Remote();
             Assert.Equal(DispatcherState.Running, dispatcher.State);
 
-            service.Pause2();
+            m_service.PauseService();
             Thread.Sleep(200); // the dispatch loop may be past its state check
             string source = MakeFile("held.bin", 1000);
             dispatcher.Submit(new Job("held", new List<CopyEntry> { new FileCopyEntry(source, source + ".copy") }));
@@ -68,18 +67,18 @@ namespace Tests
             Assert.False(File.Exists(source + ".copy"));
             Assert.Equal(DispatcherState.Paused, dispatcher.State);
 
-            service.Continue2();
+            m_service.ContinueService();
             WaitFor(() => dispatcher.LastJob != null && dispatcher.LastJob.Name == "held");
             Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(source + ".copy"));
 
-            service.Stop2();
+            m_service.StopService();
             Assert.Equal(DispatcherState.Stopped, dispatcher.State);
-            service.Start2();
+            m_service.StartService();
             Assert.Equal(DispatcherState.Running, dispatcher.State);
         }
 
         [Fact]
-        public void Q2_FileJobIsCopied_AMissingSourceIsLoggedAndTheJobGoesOn()
+        public void FileJobIsCopied_AMissingSourceIsLoggedAndTheJobGoesOn()
         {
             var dispatcher = Remote();
             string first = MakeFile("a.bin", 200000), second = MakeFile("b.bin", 10);
@@ -102,7 +101,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Q3_DiscJobCopiesTheWholeTree_AMissingDiscKeepsItsErrorOnTheJob()
+        public void DiscJobCopiesTheWholeTree_AMissingDiscKeepsItsErrorOnTheJob()
         {
             var dispatcher = Remote();
             string disc = Path.Combine(m_dir, "disc"), archive = Path.Combine(m_dir, "archive");
@@ -122,7 +121,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Q4_CancelStopsTheCurrentJob()
+        public void CancelStopsTheCurrentJob()
         {
             var dispatcher = new Dispatcher();
             dispatcher.Start();

@@ -21,7 +21,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S1_LaunchListsTheWholeLibraryInTheEntryPointsOrder()
+        public void LaunchListsTheWholeLibraryInTheEntryPointsOrder()
         {
             BrowseLibraryPage page = m_library.Launch(new ByType());
             Assert.Equal(new[] { "Film BD", "The Matrix", "Alien 2", SolmeToLibrary.NoTitle, "Changer Movie", "News at Ten" }.OrderBy(t => t),
@@ -56,7 +56,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S2_PivotsJumpPagingRefreshAndBack()
+        public void PivotsJumpPagingRefreshAndBack()
         {
             BrowseLibraryPage page = m_library.Launch(new ByType());
             Session session = m_library.Host.Session;

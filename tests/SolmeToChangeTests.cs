@@ -29,7 +29,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S5_ADiscArrivingInTheChangersDriveIsAdded_AndDroppedWhenRemoved()
+        public void ADiscArrivingInTheChangersDriveIsAdded_AndDroppedWhenRemoved()
         {
             // The disc drive stand-in: a disc folder mounted where the changer's drive (/) holds it.
             const string id = "d7d7d7d7000000000000000000000007";
@@ -72,7 +72,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S6_ABackupsSizeStateErrorTitleAndMetadataFollowItsFolderAndTheDatabase()
+        public void ABackupsSizeStateErrorTitleAndMetadataFollowItsFolderAndTheDatabase()
         {
             const string id = "e8e8e8e8-0000-0000-0000-000000000008";
             string folder = Path.Combine(m_library.Movies, id);

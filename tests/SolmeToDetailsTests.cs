@@ -31,7 +31,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S3_ChoosingAMovieShowsItsDetailsPage_AndBackReturns()
+        public void ChoosingAMovieShowsItsDetailsPage_AndBackReturns()
         {
             BrowseLibraryPage page = m_library.Launch(new ByType());
             MovieDetailsPage details = Choose(page, "The Matrix");
@@ -51,7 +51,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S4_PlayEachKindOfMovie_AndARecordingThatIsGoneIsLoggedNotPlayed()
+        public void PlayEachKindOfMovie_AndARecordingThatIsGoneIsLoggedNotPlayed()
         {
             BrowseLibraryPage page = m_library.Launch(new ByType());
             string movie = Path.Combine(m_library.Movies, SolmeToLibrary.Matrix);
