@@ -110,7 +110,8 @@ namespace Tests
             MakeFile("disc/AUDIO_TS/empty.txt", 0);
 
             Guid broken = dispatcher.Submit(new Job("no disc", new List<CopyEntry> { new DiscCopyEntry(Path.Combine(m_dir, "nodisc"), archive) }));
-            WaitFor(() => dispatcher.LastJob != null && dispatcher.LastJob.Id == broken);
+            // the dispatcher sets the error just after it makes the failed job the last one
+            WaitFor(() => dispatcher.LastJob != null && dispatcher.LastJob.Id == broken && dispatcher.LastJob.Error != null);
             Assert.Contains("DirectoryNotFoundException", dispatcher.LastJob.Error.Message);
 
             Guid id = dispatcher.Submit(new Job("disc", new List<CopyEntry> { new DiscCopyEntry(disc, archive) }));
