@@ -25,7 +25,7 @@ namespace SolmeTo
         internal static void PlayMovie(string sourceurl)
         {
             // We have to remove the directory path to the movie content (VOB file) as Media Center will add it back on again
-            string targetdir = (sourceurl.Substring(0, Path.GetPathRoot(sourceurl).Length));
+            string targetdir = sourceurl.Substring(0, Path.GetPathRoot(sourceurl).Length);
             string result = Path.GetFileName(sourceurl);
             result = targetdir + "\\" + result;
             AddInCommon.log.writeVerbose("TMT::PlayMovie - {0}", result);
